@@ -1,0 +1,14 @@
+using System.Collections;
+
+
+namespace IxsaNor.IEC103_Modbus.Udp
+{
+    public interface UdpInterface
+    {
+        /// <summary>
+        /// This receives the device list gathered from a UDP search.
+        /// </summary>
+        void update(ArrayList r);
+        void result(Result r);
+    }
+}
