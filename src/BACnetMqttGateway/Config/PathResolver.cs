@@ -18,7 +18,7 @@ namespace IxsaNor.BACnetMqttGateway.Config
         /// <summary>
         /// 通用通道名：串口主站/从站、TCP从站都用这个生成，确保名字一致
         /// </summary>
-        public static string ChannelName(string port, bool isMaster, int slaveIdOrAddr, string explicitName)
+        public static string ChannelName(string port, bool isMaster, int slaveIdOrAddr, string explicitName = null)
         {
             // A non-empty explicit name always wins, so a renamed channel keeps the paths of its
             // points independent of port or address.

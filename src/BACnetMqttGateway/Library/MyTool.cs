@@ -1,0 +1,28 @@
+using System;
+
+namespace IxsaNor.BACnetMqttGateway.Library
+{
+    /// <summary>
+    /// UDP 报文里 MAC / IP 字段与字符串的互转。
+    /// </summary>
+    public static class MyTool
+    {
+        /// <summary>一段十六进制文本（如 MAC 的一组 "1A"）转无符号整数</summary>
+        public static uint HexStringToUint(string hex)
+        {
+            return Convert.ToUInt32(hex, 16);
+        }
+
+        /// <summary>从 offset 起 6 字节转 "AA:BB:CC:DD:EE:FF"</summary>
+        public static string transMacToString(byte[] buf, int offset)
+        {
+            return BitConverter.ToString(buf, offset, 6).Replace('-', ':');
+        }
+
+        /// <summary>从 offset 起 4 字节转 "a.b.c.d"</summary>
+        public static string transIpToString(byte[] buf, int offset)
+        {
+            return buf[offset] + "." + buf[offset + 1] + "." + buf[offset + 2] + "." + buf[offset + 3];
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Windows.Forms;
+using IxsaNor.BACnetMqttGateway;
+
+namespace IxsaNor
+{
+    static class Program
+    {
+        /// <summary>
+        /// 程序入口：无参数打开 BACnet/MQTT 网关配置主窗口；
+        /// --selftest 性能自检，--validate &lt;file&gt; 配置校验，均以返回值作退出码。
+        /// </summary>
+        [STAThread]
+        static int Main(string[] args)
+        {
+            if (args.Length > 0 && args[0] == "--selftest")
+                return PerfSelfTest.Run();
+            if (args.Length > 1 && args[0] == "--validate")
+                return PerfSelfTest.Validate(args[1]);
+
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new MainForm());
+            return 0;
+        }
+    }
+}
