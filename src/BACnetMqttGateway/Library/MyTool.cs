@@ -1,9 +1,10 @@
 using System;
+using System.Net;
 
 namespace IxsaNor.BACnetMqttGateway.Library
 {
     /// <summary>
-    /// UDP 报文里 MAC / IP 字段与字符串的互转。
+    /// UDP 报文里 MAC / IP 字段与字符串的互转，以及设备地址。
     /// </summary>
     public static class MyTool
     {
@@ -23,6 +24,13 @@ namespace IxsaNor.BACnetMqttGateway.Library
         public static string transIpToString(byte[] buf, int offset)
         {
             return buf[offset] + "." + buf[offset + 1] + "." + buf[offset + 2] + "." + buf[offset + 3];
+        }
+
+        /// <summary>设备地址：设置了环境变量 DEVICE_ADDRESS 时取它，否则取代码给出的地址</summary>
+        public static IPAddress DeviceAddress(IPAddress named)
+        {
+            string address = Environment.GetEnvironmentVariable("DEVICE_ADDRESS");
+            return string.IsNullOrEmpty(address) ? named : IPAddress.Parse(address.Trim());
         }
     }
 }

@@ -120,9 +120,10 @@ namespace IxsaNor.BACnetMqttGateway.Udp
 
         private void send(Socket socket, byte[] buf, int len)
         {
-            // Every request, including those aimed at one device by MAC, is broadcast. Replies are
-            // told apart only by command, MAC and sub-command.
-            IPEndPoint target = new IPEndPoint(IPAddress.Broadcast, SEND_PORT);
+            // Every request, including those aimed at one device by MAC, goes to the device address
+            // (broadcast unless DEVICE_ADDRESS names one). Replies are told apart only by command,
+            // MAC and sub-command.
+            IPEndPoint target = new IPEndPoint(MyTool.DeviceAddress(IPAddress.Broadcast), SEND_PORT);
             socket.SendTo(buf, len, SocketFlags.None, target);
         }
 

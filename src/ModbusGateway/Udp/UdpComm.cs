@@ -127,9 +127,10 @@ namespace IxsaNor.ModbusGateway.Udp
 
         private void send(Socket socket, byte[] buf, int len)
         {
-            // Every request is broadcast, not unicast to the device IP. The device is picked only
-            // by the MAC inside the packet, and replies are filtered by MAC as well.
-            IPEndPoint target = new IPEndPoint(IPAddress.Broadcast, SEND_PORT);
+            // Every request goes to the device address (broadcast unless DEVICE_ADDRESS names one),
+            // not unicast to the device IP. The device is picked only by the MAC inside the packet,
+            // and replies are filtered by MAC as well.
+            IPEndPoint target = new IPEndPoint(MyTool.DeviceAddress(IPAddress.Broadcast), SEND_PORT);
             socket.SendTo(buf, len, SocketFlags.None, target);
         }
 

@@ -170,7 +170,7 @@ namespace IxsaNor.PLC_DataMap.Udp
             {
                 return;
             }
-            EndPoint sin = new IPEndPoint(IPAddress.Broadcast, SEND_PORT);
+            EndPoint sin = new IPEndPoint(IxsaNor.BACnetMqttGateway.Library.MyTool.DeviceAddress(IPAddress.Broadcast), SEND_PORT);
             udpSocket.SendTo(sendBuffer, sendCount, SocketFlags.None, sin);
         }
 

@@ -173,7 +173,7 @@ namespace IxsaNor.TCP_IEC104.Udp
             {
                 return;
             }
-            EndPoint clientPoint = new IPEndPoint(IPAddress.Broadcast, SEND_PORT);   //绑定对方Ip及端口
+            EndPoint clientPoint = new IPEndPoint(IxsaNor.BACnetMqttGateway.Library.MyTool.DeviceAddress(IPAddress.Broadcast), SEND_PORT);   //绑定对方Ip及端口
             // Sends only the first sendCount bytes. Every operation must set sendCount before it
             // calls this.
             udpSocket.SendTo(sendBuffer, sendCount, SocketFlags.None, clientPoint);
