@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using DeviceStandIn;
+using IxsaNor.BACnetMqttGateway;
+using IxsaNor.BACnetMqttGateway.Config;
+using IxsaNor.BACnetMqttGateway.Model;
+using Xunit;
+
+namespace GatewayTools.Tests
+{
+    /// <summary>The BACnet/MQTT main window's device jobs, through the real UdpComm, against the stand-in.</summary>
+    public class BacnetDeviceJobTests : IClassFixture<DeviceFixture>
+    {
+        readonly DeviceFixture _devices;
+
+        public BacnetDeviceJobTests(DeviceFixture devices)
+        {
+            _devices = devices;
+            devices.Reset();
+        }
+
+        [Fact]
+        public void SearchListsTheStandInsTwoDevices()
+        {
+            withWindow((f, dialogs) =>
+            {
+                var rows = Ui.Get<ListView>(f, "listViewDevice").Items.Cast<ListViewItem>()
+                    .Select(i => string.Join(" ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text)));
+                Assert.Equal(new[] { "192.168.1.101 02:00:00:00:00:01 MB-BACnet-MQTT 1", "192.168.1.102 02:00:00:00:00:02 MB-MQTT 1" },
+                    rows.OrderBy(r => r));
+            });
+        }
+
+        [Fact]
+        public void AConfigWrittenIsReadBackEqual()
+        {
+            string file = temp(".json", @"{ ""virtual"": [ { ""name"": ""v1"", ""type"": ""float32"", ""formula"": ""1"" } ] }");
+            withWindow((f, dialogs) =>
+            {
+                dialogs.File = file;
+                act(f, "btnOpen", "已加载");
+                act(f, "btnWriteConfig", "配置写入成功");
+                string kept = _devices[0].Config;
+                Assert.Equal(ConfigIO.SaveToString(Ui.Get<GatewayConfig>(f, "_config"), ProductCatalog.Default), kept);
+                Assert.Contains("\"v1\"", kept);
+
+                act(f, "btnNew", "新建配置");
+                act(f, "btnReadConfig", "配置读取成功");
+                Assert.Equal(kept, ConfigIO.SaveToString(Ui.Get<GatewayConfig>(f, "_config"), ProductCatalog.Default));
+                Assert.Contains("配置写入成功", dialogs.Texts);
+            });
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void AWriteTheDeviceRefusesIsReportedAsAFailure()
+        {
+            _devices[0].Config = "{}";
+            _devices[0].LoseNextChunk = true;
+            withWindow((f, dialogs) =>
+            {
+                act(f, "btnWriteConfig", "配置写入失败（MD5 校验或应答超时）");
+                Assert.Equal("{}", _devices[0].Config);
+                Assert.Contains("配置写入失败（MD5 校验或应答超时）", dialogs.Texts);
+                Assert.DoesNotContain("配置写入成功", console(f));
+            });
+        }
+
+        [Fact]
+        public void LanSettingsRoundTripAndSearchShowsTheNewAddress()
+        {
+            withWindow((f, dialogs) =>
+            {
+                TreeView tree = Ui.Get<TreeView>(f, "treeView");
+                tree.SelectedNode = tree.Nodes["netcfg"];
+                TextBox ip = Ui.Find<TextBox>(f, "txtLanIp"), mask = Ui.Find<TextBox>(f, "txtLanMask"), gw = Ui.Find<TextBox>(f, "txtLanGw");
+                actOn(f, Ui.Find<Button>(f, "btnGetLan"), "IP信息获取完成");
+                Assert.Equal("192.168.1.101", ip.Text);
+                Assert.True(Ui.Find<RadioButton>(f, "radLanStatic").Checked);
+
+                ip.Text = "192.168.1.150";
+                mask.Text = "255.255.255.0";
+                gw.Text = "192.168.1.1";
+                actOn(f, Ui.Find<Button>(f, "btnSetLan"), null, () => dialogs.Texts.Contains("IP信息配置成功"));
+                ip.Text = mask.Text = gw.Text = "";
+                actOn(f, Ui.Find<Button>(f, "btnGetLan"), "IP信息获取完成");
+                Assert.Equal(new[] { "192.168.1.150", "255.255.255.0", "192.168.1.1" }, new[] { ip.Text, mask.Text, gw.Text });
+
+                act(f, "btnSearch", "搜索到 2 台设备");
+                Assert.Contains(Ui.Get<ListView>(f, "listViewDevice").Items.Cast<ListViewItem>(), i => i.Text == "192.168.1.150");
+            });
+        }
+
+        [Fact]
+        public void RebootAndRestoreSendTheirCommands()
+        {
+            _devices[0].Config = "{}";
+            withWindow((f, dialogs) =>
+            {
+                act(f, "btnReboot", "设备重启中...", () => _devices[0].Reboots == 1);
+                Assert.Equal("{}", _devices[0].Config);
+                act(f, "btnRestore", "设备已恢复出厂设置!", () => _devices[0].Restores == 1);
+                Assert.Null(_devices[0].Config);
+                Assert.Equal(0, _devices[1].Reboots + _devices[1].Restores);
+            });
+        }
+
+        [Fact]
+        public void FirmwareGoesOutInBlocksWithProgress()
+        {
+            byte[] image = Enumerable.Range(0, 600).Select(i => (byte)i).ToArray();
+            string file = temp(".BelvaDex", "");
+            File.WriteAllBytes(file, image);
+            withWindow((f, dialogs) =>
+            {
+                dialogs.File = file;
+                act(f, "btnFwUpdate", "固件更新完成");
+                Assert.Equal(image.Concat(Enumerable.Repeat((byte)0xFF, 168)), _devices[0].Firmware);
+                Assert.Contains("固件进度 33%", console(f));
+                Assert.Contains("固件进度 100%", console(f));
+                Assert.False(Ui.Get<ToolStripProgressBar>(f, "progressFw").Visible);
+            });
+            File.Delete(file);
+        }
+
+        // Opens the main window (full model), searches and selects the first device, runs body,
+        // then waits for UdpComm to be idle before closing.
+        void withWindow(Action<MainForm, Dialogs> body)
+        {
+            Ui.Run(() =>
+            {
+                TextWriter stdout = Console.Out;
+                var form = new MainForm(ProductCatalog.Default);
+                var dialogs = new Dialogs();
+                try
+                {
+                    form.Show();
+                    act(form, "btnSearch", "搜索到 2 台设备");
+                    Ui.Get<ListView>(form, "listViewDevice").Items.Cast<ListViewItem>()
+                        .First(i => i.SubItems[1].Text == _devices[0].Mac).Selected = true;
+                    body(form, dialogs);
+                    Mutex busy = Ui.Get<Mutex>(Ui.Get<object>(form, "_udpComm"), "_mutex");
+                    Assert.True(busy.WaitOne(30000));
+                    busy.ReleaseMutex();
+                    Ui.WaitFor(() => false, 200);
+                }
+                finally
+                {
+                    dialogs.Dispose();
+                    form.Close();
+                    Console.SetOut(stdout);
+                }
+            });
+        }
+
+        static string console(MainForm f)
+        {
+            return Ui.Get<TextBox>(f, "textBoxConsole").Text;
+        }
+
+        static void act(MainForm f, string button, string expect, Func<bool> done = null)
+        {
+            actOn(f, Ui.Get<ToolStripButton>(f, button), expect, done);
+        }
+
+        // Clears the console, clicks, and waits until the console shows expect and done holds.
+        static void actOn(MainForm f, object button, string expect, Func<bool> done = null)
+        {
+            Ui.Get<TextBox>(f, "textBoxConsole").Clear();
+            Ui.Call(button, "PerformClick");
+            Assert.True(Ui.WaitFor(() => (expect == null || console(f).Contains(expect)) && (done == null || done()), 30000),
+                "waiting for " + expect + ", console:\n" + console(f));
+        }
+
+        static string temp(string extension, string text)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "devjob_" + Guid.NewGuid().ToString("N") + extension);
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        /// <summary>While alive, answers each message box with Yes (keeping its text) and each file
+        /// dialog with File.</summary>
+        sealed class Dialogs : IDisposable
+        {
+            public readonly List<string> Texts = new List<string>();
+            public string File;
+            readonly HashSet<Form> _answered = new HashSet<Form>();
+            readonly System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer { Interval = 50 };
+
+            public Dialogs()
+            {
+                _timer.Tick += tick;
+                _timer.Start();
+            }
+
+            void tick(object sender, EventArgs e)
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Visible && !_answered.Contains(x)).ToList())
+                {
+                    if (f.GetType().Name == "MessageBoxForm")
+                    {
+                        _answered.Add(f);
+                        Texts.Add(Ui.Get<string>(f, "msgbox_text"));
+                        f.DialogResult = DialogResult.Yes;
+                    }
+                    else if (f.GetType().Name == "DialogForm")
+                    {
+                        _answered.Add(f);
+                        object dialog = Ui.Get<object>(f, "owner");
+                        Ui.Get<ComboBox>(dialog, "fileNameComboBox").Text = File;
+                        Ui.Get<Button>(dialog, "openSaveButton").PerformClick();
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                _timer.Dispose();
+            }
+        }
+    }
+}
