@@ -185,6 +185,15 @@ namespace IxsaNor.ModbusGateway.UserControls
             if (config.Mapping.DataMap == null)
                 config.Mapping.DataMap = new DataMapConfig();
 
+            // Each section page writes only its own group, so the hidden group's stale values do
+            // not overwrite what the other page edited.
+            if (_section == "byteorder")
+            {
+                if (!string.IsNullOrEmpty(comboBoxByteOrder.Text))
+                    config.Mapping.ByteOrder = comboBoxByteOrder.Text;
+                return;
+            }
+
             // 保存 DataMap 配置（非法/超大输入按默认/上限处理）
             config.Mapping.DataMap.CoilsCount =
                 ClampCountText(textBoxCoilsCount.Text);
@@ -196,7 +205,7 @@ namespace IxsaNor.ModbusGateway.UserControls
                 ClampCountText(textBoxHoldingRegCount.Text);
 
             // 保存字节序配置
-            if (!string.IsNullOrEmpty(comboBoxByteOrder.Text))
+            if (_section != "datamap" && !string.IsNullOrEmpty(comboBoxByteOrder.Text))
             {
                 // An empty combo text keeps the byte order already in the config instead of
                 // clearing it.
