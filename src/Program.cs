@@ -8,7 +8,8 @@ namespace IxsaNor
     {
         /// <summary>
         /// 程序入口：无参数打开 BACnet/MQTT 网关配置主窗口；
-        /// --selftest 性能自检，--validate &lt;file&gt; 配置校验，均以返回值作退出码。
+        /// --selftest 性能自检，--validate &lt;file&gt; 配置校验，均以返回值作退出码；
+        /// modbus 打开 Modbus 网关配置主窗口。
         /// </summary>
         [STAThread]
         static int Main(string[] args)
@@ -20,7 +21,17 @@ namespace IxsaNor
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new MainForm());
+            Form form;
+            switch (args.Length > 0 ? args[0] : "")
+            {
+                case "modbus":
+                    form = new IxsaNor.ModbusGateway.MainForm();
+                    break;
+                default:
+                    form = new MainForm();
+                    break;
+            }
+            Application.Run(form);
             return 0;
         }
     }
