@@ -186,17 +186,22 @@ namespace IxsaNor.ModbusGateway.UserControls
                 config.Mapping.DataMap = new DataMapConfig();
 
             // 保存 DataMap 配置（非法/超大输入按默认/上限处理）
-            config.Mapping.DataMap.CoilsCount =
-                ClampCountText(textBoxCoilsCount.Text);
-            config.Mapping.DataMap.DiscreteInputsCount =
-                ClampCountText(textBoxDiscreteCount.Text);
-            config.Mapping.DataMap.InputRegistersCount =
-                ClampCountText(textBoxInputRegCount.Text);
-            config.Mapping.DataMap.HoldingRegistersCount =
-                ClampCountText(textBoxHoldingRegCount.Text);
+            // Each section page writes only its own group, so the hidden group's stale values do
+            // not overwrite what the other page edited.
+            if (_section != "byteorder")
+            {
+                config.Mapping.DataMap.CoilsCount =
+                    ClampCountText(textBoxCoilsCount.Text);
+                config.Mapping.DataMap.DiscreteInputsCount =
+                    ClampCountText(textBoxDiscreteCount.Text);
+                config.Mapping.DataMap.InputRegistersCount =
+                    ClampCountText(textBoxInputRegCount.Text);
+                config.Mapping.DataMap.HoldingRegistersCount =
+                    ClampCountText(textBoxHoldingRegCount.Text);
+            }
 
             // 保存字节序配置
-            if (!string.IsNullOrEmpty(comboBoxByteOrder.Text))
+            if (_section != "datamap" && !string.IsNullOrEmpty(comboBoxByteOrder.Text))
             {
                 // An empty combo text keeps the byte order already in the config instead of
                 // clearing it.
