@@ -241,7 +241,7 @@ namespace IxsaNor.PLC_DataMap
 			tbSlot = new System.Windows.Forms.TextBox();
 			tbSlot.Dock = System.Windows.Forms.DockStyle.Fill;
 
-			if (plcAddrInfo.communicationModel == PLCAddress.PLCAddressInfo.communicationModelNet)
+			if (plcAddrInfo.communicationModel == PLCAddress.communicationModelNet)
 			{
 				panelCom.Hide();
 			}
@@ -512,7 +512,7 @@ namespace IxsaNor.PLC_DataMap
 		{
 			Newtonsoft.Json.Linq.JObject result = new Newtonsoft.Json.Linq.JObject();
 			Newtonsoft.Json.Linq.JObject parameter = new Newtonsoft.Json.Linq.JObject();
-			if (plcAddrInfo.communicationModel == PLCAddress.PLCAddressInfo.communicationModelNet)
+			if (plcAddrInfo.communicationModel == PLCAddress.communicationModelNet)
 			{
 				parameter["ip"] = this.textBoxIp.Text;
 				parameter["port"] = this.textBoxPort.Text;
@@ -547,7 +547,7 @@ namespace IxsaNor.PLC_DataMap
 			manufacturer = (string)json["manufacturer"];
 
 			init();
-			if (plcAddrInfo.communicationModel == PLCAddress.PLCAddressInfo.communicationModelNet)
+			if (plcAddrInfo.communicationModel == PLCAddress.communicationModelNet)
 			{
 				textBoxIp.Text = (string)parameter["ip"];
 				textBoxPort.Text = (string)parameter["port"];

@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Text.RegularExpressions;
 using System.IO;
+using MD5Helper = IxsaNor.TCP_IEC104.Udp.MD5Helper;
 
 
 namespace IxsaNor.PLC_DataMap.Udp
