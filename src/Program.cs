@@ -9,7 +9,7 @@ namespace IxsaNor
         /// <summary>
         /// 程序入口：无参数打开 BACnet/MQTT 网关配置主窗口；
         /// --selftest 性能自检，--validate &lt;file&gt; 配置校验，均以返回值作退出码；
-        /// canet410 打开 CANET_410 通道参数窗口。
+        /// canet410 打开 CANET_410 通道参数窗口；plc 打开 PLC 数据映射工具。
         /// </summary>
         [STAThread]
         static int Main(string[] args)
@@ -26,6 +26,9 @@ namespace IxsaNor
             {
                 case "canet410":
                     form = new CANET_410();
+                    break;
+                case "plc":
+                    form = new PLC_DataMap.MainForm();
                     break;
                 default:
                     form = new MainForm();
