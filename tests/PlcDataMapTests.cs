@@ -1,0 +1,194 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using IxsaNor.CustomView;
+using IxsaNor.PLC_DataMap;
+using IxsaNor.PLC_DataMap.Udp;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace GatewayTools.Tests
+{
+    public class PlcDataMapTests
+    {
+        /// <summary>The window as `plc` opens it, switched to this manufacturer and protocol.</summary>
+        static MainForm open(string manufacturer, string protocol)
+        {
+            var form = new MainForm();
+            form.Show();
+            Ui.Find<ComboBox>(form, "comboBoxManufacturer").SelectedItem = manufacturer;
+            Ui.Find<ComboBox>(form, "comboBoxProtocol").SelectedItem = protocol;
+            return form;
+        }
+
+        static UserControlParameter parameter(MainForm form) { return Ui.Get<UserControlParameter>(form, "_parameter"); }
+        static AddrMapListView rows(MainForm form) { return Ui.Get<AddrMapListView>(parameter(form), "addrMapListView1"); }
+        static Control cell(ListViewItem row, int column) { return ((EXControlListViewSubItem)row.SubItems[column]).MyControl; }
+
+        /// <summary>Fills row i (added by the 添加 button if missing); values go to the cells with a control, in column order.</summary>
+        static void fill(MainForm form, int i, params string[] values)
+        {
+            AddrMapListView list = rows(form);
+            if (list.Items.Count <= i) Ui.Find<Button>(parameter(form), "buttonAdd").PerformClick();
+            ListViewItem row = list.Items[i];
+            var controls = Enumerable.Range(1, row.SubItems.Count - 1).Select(c => cell(row, c)).Where(c => c != null && !(c is PictureBox)).ToList();
+            for (int k = 0; k < values.Length; k++)
+            {
+                if (controls[k] is ComboBox box) box.SelectedItem = values[k];
+                else controls[k].Text = values[k];
+            }
+        }
+
+        static string[] column(MainForm form, int c) { return rows(form).Items.Cast<ListViewItem>().Select(r => r.SubItems[c].Text).ToArray(); }
+
+        /// <summary>S7: a DB area packs two bytes per register, a bit area takes one address per bit.</summary>
+        static MainForm s7Channel()
+        {
+            MainForm form = open("Siemens", "S7");
+            fill(form, 0, "DB", "1", "0", "10", "Holding Register", "0");
+            fill(form, 1, "I", "", "0", "8", "Input Stats", "100");
+            return form;
+        }
+
+        static void assertS7(MainForm form)
+        {
+            Assert.Equal(new[] { "DB[1][0~9]", "I[0~7]" }, column(form, 5));
+            Assert.Equal(new[] { "40000~40004", "1000100~1000107" }, column(form, 8));
+            JObject config = parameter(form).getConfig();
+            Assert.Equal("S7", (string)config["protocol"]);
+            Assert.Equal(new[] { 4, 107 }, config["datas"].Select(d => (int)d["modbusEndAddress"]));
+            Assert.Equal(new[] { 4, 1 }, config["datas"].Select(d => (int)d["modbusRegisterType"]));
+        }
+
+        /// <summary>EtherNet/IP: tags sized by data type; word areas take two bytes per register.</summary>
+        static MainForm eipChannel()
+        {
+            MainForm form = open("AllenBradley", "EtherNet/IP");
+            Ui.Find<ComboBox>(parameter(form), "cbModel").SelectedItem = "CompactLogix系列";
+            fill(form, 0, "Program:Main.Speed", "int32", "3", "Holding Register", "12");
+            fill(form, 1, "Flags", "bit", "16", "Coil Stats", "0");
+            return form;
+        }
+
+        static void assertEip(MainForm form)
+        {
+            Assert.Equal(new[] { "12", "16" }, column(form, 4));
+            Assert.Equal(new[] { "40012~40017", "00000~00015" }, column(form, 7));
+            JObject config = parameter(form).getConfig();
+            Assert.Equal("compactlogix", (string)config["extendedParameters"]["model"]);
+            Assert.Equal(new[] { "Program:Main.Speed", "Flags" }, config["datas"].Select(d => (string)d["registerName"]));
+            Assert.Equal(new[] { 17, 15 }, config["datas"].Select(d => (int)d["modbusEndAddress"]));
+        }
+
+        [Fact]
+        public void S7ChannelGivesTheModbusRangesOfItsRows()
+        {
+            Ui.Run(() =>
+            {
+                MainForm form = s7Channel();
+                assertS7(form);
+                form.Close();
+            });
+        }
+
+        [Fact]
+        public void EtherNetIpChannelGivesTheModbusRangesOfItsRows()
+        {
+            Ui.Run(() =>
+            {
+                MainForm form = eipChannel();
+                assertEip(form);
+                form.Close();
+            });
+        }
+
+        [Fact]
+        public void ReadResultFromAWorkerThreadSwitchesTheWindowToItsProtocol()
+        {
+            string json = null;
+            Ui.Run(() =>
+            {
+                MainForm form = s7Channel();
+                json = parameter(form).getConfig().ToString();
+                form.Close();
+            });
+            Ui.Run(() =>
+            {
+                MainForm form = open("Modbus", "Modbus TCP");
+                var reply = new Result { type = 3, code = 0xC8, o = json };
+                new Thread(() => form.result(reply)).Start();
+                Assert.True(Ui.WaitFor(() => rows(form).Items.Count == 2));
+                Assert.Equal("S7", Ui.Find<ComboBox>(form, "comboBoxProtocol").Text);
+                assertS7(form);
+                form.Close();
+            });
+        }
+
+        [Fact]
+        public void DeleteRemovesItsRowAndClearRemovesAll()
+        {
+            Ui.Run(() =>
+            {
+                MainForm form = s7Channel();
+                fill(form, 2, "M", "", "20", "4", "Input Register", "50");
+                AddrMapListView list = rows(form);
+                var delete = (PictureBox)cell(list.Items[1], 9);
+                Assert.Equal(16, delete.Image.Width);
+                Assert.True(Ui.WaitFor(() => delete.Visible));
+                Ui.Call(delete, "OnClick", EventArgs.Empty);
+                Assert.Equal(new[] { "0", "1" }, list.Items.Cast<ListViewItem>().Select(r => r.Text));
+                Assert.Equal(new[] { "DB", "M" }, parameter(form).getConfig()["datas"].Select(d => (string)d["registerName"]));
+                Assert.True(Ui.WaitFor(() => delete.IsDisposed));
+
+                Control area = cell(list.Items[0], 1);
+                Ui.Find<Button>(parameter(form), "buttonClear").PerformClick();
+                Assert.Empty(parameter(form).getConfig()["datas"]);
+                Assert.True(Ui.WaitFor(() => area.IsDisposed));
+                form.Close();
+            });
+        }
+
+        /// <summary>Answers the next Mono file dialog with this path.</summary>
+        static void answerFileDialog(string path)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().Name == "DialogForm");
+                if (f == null) return;
+                timer.Stop();
+                object dialog = Ui.Get<object>(f, "owner");
+                Ui.Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
+                Ui.Get<Button>(dialog, "openSaveButton").PerformClick();
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void EtherNetIpCsvExportThenImportKeepsTheRows()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "eip_" + Guid.NewGuid().ToString("N") + ".csv");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    MainForm form = eipChannel();
+                    answerFileDialog(path);
+                    Ui.Find<Button>(parameter(form), "buttonExport").PerformClick();
+                    Assert.True(File.Exists(path));
+                    Ui.Find<Button>(parameter(form), "buttonClear").PerformClick();
+                    answerFileDialog(path);
+                    Ui.Find<Button>(parameter(form), "buttonImport").PerformClick();
+                    assertEip(form);
+                    form.Close();
+                });
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}
