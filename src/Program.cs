@@ -10,7 +10,8 @@ namespace IxsaNor
         /// 程序入口：无参数打开 BACnet/MQTT 网关配置主窗口；
         /// --selftest 性能自检，--validate &lt;file&gt; 配置校验，均以返回值作退出码；
         /// canet410 打开 CANET_410 通道参数窗口；
-        /// modbus 打开 Modbus 网关配置主窗口。
+        /// modbus 打开 Modbus 网关配置主窗口；
+        /// plc 打开 PLC 数据映射工具。
         /// </summary>
         [STAThread]
         static int Main(string[] args)
@@ -30,6 +31,9 @@ namespace IxsaNor
                     break;
                 case "modbus":
                     form = new IxsaNor.ModbusGateway.MainForm();
+                    break;
+                case "plc":
+                    form = new PLC_DataMap.MainForm();
                     break;
                 default:
                     form = new MainForm();
