@@ -9,7 +9,7 @@ namespace IxsaNor
         /// <summary>
         /// 程序入口：无参数打开 BACnet/MQTT 网关配置主窗口；
         /// --selftest 性能自检，--validate &lt;file&gt; 配置校验，均以返回值作退出码；
-        /// canet410 打开 CANET_410 通道参数窗口。
+        /// canet410 打开 CANET_410 通道参数窗口；iec104 打开 IEC104 网关配置窗口。
         /// </summary>
         [STAThread]
         static int Main(string[] args)
@@ -26,6 +26,9 @@ namespace IxsaNor
             {
                 case "canet410":
                     form = new CANET_410();
+                    break;
+                case "iec104":
+                    form = new TCP_IEC104.MainForm();
                     break;
                 default:
                     form = new MainForm();

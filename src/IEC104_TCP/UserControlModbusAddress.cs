@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using IxsaNor.CustomView;
+using IxsaNor.TCP_IEC104;
 
 namespace IxsaNor.IEC104_TCP
 {
@@ -37,6 +38,7 @@ namespace IxsaNor.IEC104_TCP
 			set
             {
 				registerType = value;
+				comboBoxRegister.SelectedIndex = Array.IndexOf(registers, value);
             }
         }
 
@@ -47,6 +49,17 @@ namespace IxsaNor.IEC104_TCP
 		private int modbusAvailableAddresses = 0;
 
 		public IDevicePropertyCallback iDevicePropertyCallback;
+
+		/// <summary>
+		/// 所属设备名称，由宿主在创建页面时设置，随页面配置保存
+		/// </summary>
+		public string deviceName;
+
+		/// <summary>
+		/// 寄存器类型选择，各项顺序与 ModbusRegister 的定义顺序一致
+		/// </summary>
+		private ComboBox comboBoxRegister = new ComboBox();
+		private static readonly ModbusRegister[] registers = (ModbusRegister[])Enum.GetValues(typeof(ModbusRegister));
 
 		private List<DataPointProperty> dataPointPropertyList = new List<DataPointProperty>();
 		private int pageIndex = 1;
@@ -63,6 +76,15 @@ namespace IxsaNor.IEC104_TCP
 			exListViewAddr.SmallImageList = imageList;
 			exListViewAddr.Sorting = SortOrder.None;
 			exListViewAddr.View = View.Details;
+
+			comboBoxRegister.Name = "comboBoxRegister";
+			comboBoxRegister.Anchor = AnchorStyles.None;
+			comboBoxRegister.Size = new Size(76, 20);
+			comboBoxRegister.DropDownStyle = ComboBoxStyle.DropDownList;
+			comboBoxRegister.Items.AddRange(new object[] { "线圈", "离散输入", "输入寄存器", "保持寄存器" });
+			comboBoxRegister.SelectedIndex = Array.IndexOf(registers, registerType);
+			comboBoxRegister.SelectedIndexChanged += (s, e) => registerType = registers[comboBoxRegister.SelectedIndex];
+			tableLayoutPanel2.Controls.Add(comboBoxRegister, 2, 0);
 		}
 
 		/// <summary>
@@ -414,6 +436,45 @@ namespace IxsaNor.IEC104_TCP
 			// 刷新界面
 			showPageCount();
 			showPage(pageIndex);
+		}
+
+		/// <summary>
+		/// 一个页面的配置：设备名称、寄存器类型和映射的数据点
+		/// </summary>
+		public JObject getConfig()
+		{
+			JArray datas = new JArray();
+			getConfig(datas);
+			return new JObject { { "deviceName", deviceName }, { "register", (int)registerType }, { "datas", datas } };
+		}
+
+		/// <summary>
+		/// 先恢复寄存器类型，setConfig(JArray) 只加载与之相同的条目
+		/// </summary>
+		public void setConfig(JObject json)
+		{
+			modbusRegister = (ModbusRegister)(int)json["register"];
+			setConfig((JArray)json["datas"]);
+		}
+
+		/// <summary>
+		/// 同 getConfig，另为每个数据点给出 IEC104 类型标识 "asdu"：bool 为单点信息，
+		/// 8/16 位整数为标度化值，其余为短浮点值
+		/// </summary>
+		public JObject getIEC104Config()
+		{
+			JObject config = getConfig();
+			foreach (JObject data in (JArray)config["datas"])
+			{
+				string dataType = (string)data["dataType"];
+				string asdu = IEC104Utils.ASDU_MeasuredValueShort[0];
+				if (dataType == "bool")
+					asdu = IEC104Utils.ASDU_single_point[0];
+				else if (dataType == "int8" || dataType == "uint8" || dataType == "int16" || dataType == "uint16")
+					asdu = IEC104Utils.ASDU_MeasuredValueScaled[0];
+				data["asdu"] = IEC104Utils.getASDUType(asdu);
+			}
+			return config;
 		}
 
 		/// <summary>

@@ -2,6 +2,7 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Windows.Forms;
 using IxsaNor.TCP_IEC104.Udp;
+using IxsaNor.IEC104_TCP;
 using System.Drawing;
 
 namespace IxsaNor.TCP_IEC104
@@ -12,6 +13,10 @@ namespace IxsaNor.TCP_IEC104
 		private bool inited;
 		private int communicationModel;
 		private string protocol;
+		/// <summary>
+		/// 交给每个从站页面，用于导入数据点
+		/// </summary>
+		public IDevicePropertyCallback iDevicePropertyCallback;
 		
 		public UserControlModbus()
 		{
@@ -295,6 +300,7 @@ namespace IxsaNor.TCP_IEC104
 			UserControlModbusAddress userControl1 = new UserControlModbusAddress();
 			// The page keeps the deviceName current at its creation.
 			userControl1.deviceName = deviceName;
+			userControl1.iDevicePropertyCallback = iDevicePropertyCallback;
 			userControl1.Size = tabPage1.Size = tabControl.Size;
 			userControl1.Dock = DockStyle.Fill;
 			tabPage1.Controls.Add(userControl1);
