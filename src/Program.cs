@@ -11,7 +11,8 @@ namespace IxsaNor
         /// --selftest 性能自检，--validate &lt;file&gt; 配置校验，均以返回值作退出码；
         /// canet410 打开 CANET_410 通道参数窗口；
         /// modbus 打开 Modbus 网关配置主窗口；
-        /// plc 打开 PLC 数据映射工具。
+        /// plc 打开 PLC 数据映射工具；
+        /// iec104 打开 IEC104 网关配置窗口。
         /// </summary>
         [STAThread]
         static int Main(string[] args)
@@ -34,6 +35,9 @@ namespace IxsaNor
                     break;
                 case "plc":
                     form = new PLC_DataMap.MainForm();
+                    break;
+                case "iec104":
+                    form = new TCP_IEC104.MainForm();
                     break;
                 default:
                     form = new MainForm();
