@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -129,13 +128,13 @@ namespace GatewayTools.Tests
 
         // Opens the main window (full model), searches and selects the first device, runs body,
         // then waits for UdpComm to be idle before closing.
-        void withWindow(Action<MainForm, Dialogs> body)
+        void withWindow(Action<MainForm, Ui.Dialogs> body)
         {
             Ui.Run(() =>
             {
                 TextWriter stdout = Console.Out;
                 var form = new MainForm(ProductCatalog.Default);
-                var dialogs = new Dialogs();
+                var dialogs = new Ui.Dialogs();
                 try
                 {
                     form.Show();
@@ -181,47 +180,6 @@ namespace GatewayTools.Tests
             string path = Path.Combine(Path.GetTempPath(), "devjob_" + Guid.NewGuid().ToString("N") + extension);
             File.WriteAllText(path, text);
             return path;
-        }
-
-        /// <summary>While alive, answers each message box with Yes (keeping its text) and each file
-        /// dialog with File.</summary>
-        sealed class Dialogs : IDisposable
-        {
-            public readonly List<string> Texts = new List<string>();
-            public string File;
-            readonly HashSet<Form> _answered = new HashSet<Form>();
-            readonly System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer { Interval = 50 };
-
-            public Dialogs()
-            {
-                _timer.Tick += tick;
-                _timer.Start();
-            }
-
-            void tick(object sender, EventArgs e)
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Visible && !_answered.Contains(x)).ToList())
-                {
-                    if (f.GetType().Name == "MessageBoxForm")
-                    {
-                        _answered.Add(f);
-                        Texts.Add(Ui.Get<string>(f, "msgbox_text"));
-                        f.DialogResult = DialogResult.Yes;
-                    }
-                    else if (f.GetType().Name == "DialogForm")
-                    {
-                        _answered.Add(f);
-                        object dialog = Ui.Get<object>(f, "owner");
-                        Ui.Get<ComboBox>(dialog, "fileNameComboBox").Text = File;
-                        Ui.Get<Button>(dialog, "openSaveButton").PerformClick();
-                    }
-                }
-            }
-
-            public void Dispose()
-            {
-                _timer.Dispose();
-            }
         }
     }
 }

@@ -2,8 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
+using DeviceStandIn;
 using IxsaNor.ModbusGateway;
+using IxsaNor.ModbusGateway.Config;
+using IxsaNor.ModbusGateway.Model;
 using IxsaNor.ModbusGateway.UserControls;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -11,7 +15,7 @@ using Xunit;
 namespace GatewayTools.Tests
 {
     /// <summary>The Modbus gateway tool, driven through its main window.</summary>
-    public class ModbusToolTests
+    public partial class ModbusToolTests
     {
         static void withWindow(Action<MainForm> body)
         {
@@ -243,6 +247,107 @@ namespace GatewayTools.Tests
                 Ui.Call(com2, "onLeave", null, EventArgs.Empty);
                 Assert.Equal("", error.Text);
             });
+        }
+    }
+
+    /// <summary>Two Modbus gateways (device type 40) for the window's device jobs.</summary>
+    public class ModbusDevices : DeviceFixture
+    {
+        public ModbusDevices()
+            : base(new Device("02:00:00:00:00:41", "192.168.1.141", "MB-Modbus", 1, 40),
+                   new Device("02:00:00:00:00:42", "192.168.1.142", "MB-Modbus", 1, 40))
+        {
+        }
+    }
+
+    /// <summary>The Modbus window's device jobs, through its UdpComm, against the stand-in.</summary>
+    public partial class ModbusToolTests : IClassFixture<ModbusDevices>
+    {
+        readonly ModbusDevices _devices;
+
+        public ModbusToolTests(ModbusDevices devices)
+        {
+            _devices = devices;
+            devices.Reset();
+        }
+
+        [Fact]
+        public void AConfigEditedInTheWindowIsWrittenAndReadBackEqual()
+        {
+            withDevice(0, (f, dialogs) =>
+            {
+                Ui.Find<ComboBox>(open<UserControlSerialPort>(f, "serial:COM1"), "comboBoxMode").SelectedIndex = 1;
+                menu(f, "serial:COM1", "添加从站");
+                menu(f, "serial:COM1:master:0", "添加请求");
+                Ui.Find<TextBox>(open<UserControlSlave>(f, "tcp:slave"), "textBoxSlaveAddress").Text = "9";
+                act(f, "btnWriteConfig", "配置写入成功");
+                string kept = _devices[0].Config;
+                Assert.Equal(ConfigIO.SaveToString(Ui.Get<GatewayConfig>(f, "_config")), kept);
+
+                act(f, "btnNew", "新建配置");
+                Assert.Equal("本机从站  地址1", node(f, "tcp:slave").Text);
+                act(f, "btnReadConfig", "配置读取成功");
+                Assert.Equal(kept, ConfigIO.SaveToString(Ui.Get<GatewayConfig>(f, "_config")));
+                Assert.Equal("本机从站  地址9", node(f, "tcp:slave").Text);
+                Assert.Equal("请求1  FC03 @0", node(f, "serial:COM1:master:0:req:0").Text);
+                Assert.Equal(new[] { "确认写入配置到设备?", "配置写入成功" }, dialogs.Texts);
+            });
+        }
+
+        [Fact]
+        public void ReadingADeviceWithoutConfigKeepsTheWindowsConfig()
+        {
+            _devices[0].Config = "{}";
+            withDevice(1, (f, dialogs) =>
+            {
+                setMode(f, 1);
+                act(f, "btnReadConfig", "设备无配置文件");
+                Assert.Equal(new[] { "设备无配置文件" }, dialogs.Texts);
+                Assert.NotNull(node(f, "pt"));
+            });
+        }
+
+        [Fact]
+        public void RebootAndRestoreReachOnlyTheSelectedDevice()
+        {
+            _devices[1].Config = "{}";
+            withDevice(1, (f, dialogs) =>
+            {
+                act(f, "btnReboot", "设备重启中...", () => _devices[1].Reboots == 1);
+                Assert.Equal("{}", _devices[1].Config);
+                act(f, "btnRestore", "设备已恢复出厂设置!", () => _devices[1].Restores == 1);
+                Assert.Null(_devices[1].Config);
+                Assert.Equal(0, _devices[0].Reboots + _devices[0].Restores);
+            });
+        }
+
+        // Opens the window, searches, selects device i, runs body, then waits for UdpComm to be idle.
+        void withDevice(int i, Action<MainForm, Ui.Dialogs> body)
+        {
+            withWindow(f =>
+            {
+                using (var dialogs = new Ui.Dialogs())
+                {
+                    act(f, "btnSearch", "搜索到 2 台设备");
+                    Ui.Get<ListView>(f, "listViewDevice").Items.Cast<ListViewItem>()
+                        .Single(x => x.SubItems[1].Text == _devices[i].Mac).Selected = true;
+                    body(f, dialogs);
+                    Mutex busy = Ui.Get<Mutex>(Ui.Get<object>(f, "_udpComm"), "_mutex");
+                    Assert.True(busy.WaitOne(30000));
+                    busy.ReleaseMutex();
+                }
+            });
+        }
+
+        static string console(MainForm f) { return Ui.Get<TextBox>(f, "textBoxConsole").Text; }
+
+        // Clears the console, clicks, and waits until the console shows expect and done holds.
+        static void act(MainForm f, string button, string expect, Func<bool> done = null)
+        {
+            Ui.Get<TextBox>(f, "textBoxConsole").Clear();
+            Ui.Get<ToolStripButton>(f, button).PerformClick();
+            Assert.True(Ui.WaitFor(() => console(f).Contains(expect) && (done == null || done()), 30000),
+                "waiting for " + expect + ", console:\n" + console(f));
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -80,6 +81,47 @@ namespace GatewayTools.Tests
         public static T Find<T>(Control root, string name) where T : Control
         {
             return (T)root.Controls.Find(name, true).First(c => c is T);
+        }
+
+        /// <summary>While alive, answers each message box with Yes (keeping its text) and each file
+        /// dialog with File.</summary>
+        public sealed class Dialogs : IDisposable
+        {
+            public readonly List<string> Texts = new List<string>();
+            public string File;
+            readonly HashSet<Form> _answered = new HashSet<Form>();
+            readonly System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer { Interval = 50 };
+
+            public Dialogs()
+            {
+                _timer.Tick += tick;
+                _timer.Start();
+            }
+
+            void tick(object sender, EventArgs e)
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Visible && !_answered.Contains(x)).ToList())
+                {
+                    if (f.GetType().Name == "MessageBoxForm")
+                    {
+                        _answered.Add(f);
+                        Texts.Add(Ui.Get<string>(f, "msgbox_text"));
+                        f.DialogResult = DialogResult.Yes;
+                    }
+                    else if (f.GetType().Name == "DialogForm")
+                    {
+                        _answered.Add(f);
+                        object dialog = Ui.Get<object>(f, "owner");
+                        Ui.Get<ComboBox>(dialog, "fileNameComboBox").Text = File;
+                        Ui.Get<Button>(dialog, "openSaveButton").PerformClick();
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                _timer.Dispose();
+            }
         }
     }
 }
