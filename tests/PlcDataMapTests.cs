@@ -1,18 +1,31 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
+using DeviceStandIn;
 using IxsaNor.CustomView;
 using IxsaNor.PLC_DataMap;
-using IxsaNor.PLC_DataMap.Udp;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace GatewayTools.Tests
 {
-    public class PlcDataMapTests
+    /// <summary>The stand-in with one PLC data-map device (old family, device type 0x1F).</summary>
+    public class PlcDevice : DeviceFixture
     {
+        public PlcDevice() : base(new Device("02:00:00:00:1F:01", "192.168.1.120", "PLC-DataMap", 1, 31)) { }
+    }
+
+    public class PlcDataMapTests : IClassFixture<PlcDevice>
+    {
+        readonly PlcDevice _device;
+
+        public PlcDataMapTests(PlcDevice device)
+        {
+            _device = device;
+            device.Reset();
+        }
+
         /// <summary>The window as `plc` opens it, switched to this manufacturer and protocol.</summary>
         static MainForm open(string manufacturer, string protocol)
         {
@@ -83,45 +96,71 @@ namespace GatewayTools.Tests
         }
 
         [Fact]
-        public void S7ChannelGivesTheModbusRangesOfItsRows()
+        public void S7ChannelGivesTheModbusRangesOfItsRowsAndSurvivesAWriteAndReadBack()
         {
             Ui.Run(() =>
             {
                 MainForm form = s7Channel();
+                assertS7(form);
+                writeSwitchAndReadBack(form);
                 assertS7(form);
                 form.Close();
             });
         }
 
         [Fact]
-        public void EtherNetIpChannelGivesTheModbusRangesOfItsRows()
+        public void EtherNetIpChannelGivesTheModbusRangesOfItsRowsAndSurvivesAWriteAndReadBack()
         {
             Ui.Run(() =>
             {
                 MainForm form = eipChannel();
                 assertEip(form);
+                writeSwitchAndReadBack(form);
+                assertEip(form);
                 form.Close();
             });
         }
 
-        [Fact]
-        public void ReadResultFromAWorkerThreadSwitchesTheWindowToItsProtocol()
+        /// <summary>Picks the stand-in's device (search), writes the window's config to it, switches the
+        /// window to Modbus TCP (no rows) and reads the config back from the device.</summary>
+        void writeSwitchAndReadBack(MainForm form)
         {
-            string json = null;
+            pickDevice(form);
+            string written = parameter(form).getConfig().ToString(Newtonsoft.Json.Formatting.None);
+            click(form, "buttonWriteConfig", "配置完成");
+            Assert.Equal(written, _device[0].Config);
+            Ui.Find<ComboBox>(form, "comboBoxManufacturer").SelectedItem = "Modbus";
+            Assert.Empty(rows(form).Items);
+            click(form, "buttonReadConfig", "配置读取完成");
+            Assert.True(Ui.WaitFor(() => rows(form).Items.Count == 2));
+        }
+
+        static void pickDevice(MainForm form)
+        {
+            click(form, "buttonSearch", "搜索到 1 台设备");
+            Ui.Find<ListView>(form, "listViewDevice").Items[0].Selected = true;
+        }
+
+        /// <summary>Clears the window's console, clicks the button and waits until the console shows expect.</summary>
+        static void click(MainForm form, string button, string expect)
+        {
+            TextBox console = Ui.Find<TextBox>(form, "textBoxConsole");
+            console.Clear();
+            Ui.Find<Button>(form, button).PerformClick();
+            Assert.True(Ui.WaitFor(() => console.Text.Contains(expect), 15000), "waiting for " + expect + ", console:\n" + console.Text);
+        }
+
+        [Fact]
+        public void AWriteTheDeviceRefusesIsReportedAndKeepsItsConfig()
+        {
+            _device[0].Config = "{}";
+            _device[0].LoseNextChunk = true;
             Ui.Run(() =>
             {
                 MainForm form = s7Channel();
-                json = parameter(form).getConfig().ToString();
-                form.Close();
-            });
-            Ui.Run(() =>
-            {
-                MainForm form = open("Modbus", "Modbus TCP");
-                var reply = new Result { type = 3, code = 0xC8, o = json };
-                new Thread(() => form.result(reply)).Start();
-                Assert.True(Ui.WaitFor(() => rows(form).Items.Count == 2));
-                Assert.Equal("S7", Ui.Find<ComboBox>(form, "comboBoxProtocol").Text);
-                assertS7(form);
+                pickDevice(form);
+                click(form, "buttonWriteConfig", "配置失败2");
+                Assert.Equal("{}", _device[0].Config);
                 form.Close();
             });
         }
