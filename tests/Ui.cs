@@ -20,7 +20,7 @@ namespace GatewayTools.Tests
             {
                 try { body(); }
                 catch (Exception ex) { error = ex; }
-            });
+            }) { IsBackground = true };
             t.SetApartmentState(ApartmentState.STA);
             t.Start();
             if (!t.Join(TimeSpan.FromMinutes(3))) throw new TimeoutException("UI test hung");
