@@ -19,6 +19,8 @@ namespace IxsaNor.BACnetMqttGateway.UserControls
     public class UserControlMaster : UserControl, IConfigFlush
     {
         private ExternalSlaveConfig _slave;
+        private GatewayConfig _config;
+        private bool _isTcp;
         private bool _loading;
         private IContainer components;
         private Label labelTitle;
@@ -57,6 +59,8 @@ namespace IxsaNor.BACnetMqttGateway.UserControls
             // handlers return.
             _loading = true;
             _slave = slave;
+            _config = config;
+            _isTcp = isTcp;
             textBoxName.Text = string.IsNullOrEmpty(slave.Name) ? autoName : slave.Name;
             textBoxSlaveId.Text = slave.SlaveId.ToString();
             // The combo is a DropDownList, so if IndexOf returns -1 for an unknown order, nothing
@@ -98,7 +102,7 @@ namespace IxsaNor.BACnetMqttGateway.UserControls
             tagList.Dock = DockStyle.Fill;
             // The tag lists are built before _loading is cleared, so this reads the checkbox value
             // that was just loaded, and the offset is fixed at creation. After loading,
-            // AddressOne_CheckedChanged updates it on every list.
+            // AddressOne_CheckedChanged builds the lists again.
             tagList.AddressOffset = checkBoxAddressOne.Checked ? 1 : 0;
             tagList.LoadConfig(section, regType, TagTypes.DisplayName(regType) + "标签", TagHint(regType, false), config, false, false);
             tagList.DuplicateChecker = checkDuplicateName;
@@ -192,15 +196,16 @@ namespace IxsaNor.BACnetMqttGateway.UserControls
             {
                 _slave.ReadMaxBits = value;
             }
-            // A visible timeout box holding a positive number is stored. For a TCP slave the box
-            // is hidden, so the timeout is cleared to null. A visible but empty or zero box keeps
-            // the old timeout.
-            if (textBoxTimeout.Visible && int.TryParse(textBoxTimeout.Text, out value) && value > 0)
+            // A serial slave's timeout box holding a positive number is stored. For a TCP slave the
+            // box is hidden, so the timeout is cleared to null. An empty or zero box keeps the old
+            // timeout. _isTcp is asked rather than Visible, which is also false while the page is
+            // on a tab not in view.
+            if (!_isTcp && int.TryParse(textBoxTimeout.Text, out value) && value > 0)
             {
                 _slave.TimeoutMs = value;
                 return;
             }
-            if (!textBoxTimeout.Visible)
+            if (_isTcp)
             {
                 _slave.TimeoutMs = null;
             }
@@ -213,13 +218,10 @@ namespace IxsaNor.BACnetMqttGateway.UserControls
                 return;
             }
             // Numbering from 1 only shifts what the tag lists display and edit. The stored
-            // addresses stay absolute, so toggling does not rewrite any tags.
-            int offset = checkBoxAddressOne.Checked ? 1 : 0;
-            foreach (UserControlTagList tagList in _tagLists)
-            {
-                tagList.AddressOffset = offset;
-            }
-            SaveOnLeave(sender, e);
+            // addresses stay absolute, so toggling does not rewrite any tags: the grids are saved
+            // with the offset they were shown with, then shown again with the new one.
+            Flush();
+            setupTagTabs(_slave.Registers, _config);
         }
 
         private void textBoxDigitOnly_KeyPress(object sender, KeyPressEventArgs e)
