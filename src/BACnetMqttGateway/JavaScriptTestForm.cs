@@ -59,7 +59,7 @@ namespace IxsaNor.BACnetMqttGateway
             textBoxWriteInput.Text = write.ToString(Formatting.None);
         }
 
-        /// <summary>数据组各点的样例值：属性名为点名（空时取路径末段），值按源类型给出</summary>
+        /// <summary>数据组各点的样例值：属性名按运行时规则（别名 > 点名 > BACnet 对象名 > 路径末段），值按源类型给出</summary>
         private JObject sampleValues()
         {
             JObject obj = new JObject();
@@ -71,7 +71,7 @@ namespace IxsaNor.BACnetMqttGateway
                 foreach (MqttPointConfig p in g.Points)
                 {
                     if (p == null || string.IsNullOrEmpty(p.Src)) continue;
-                    string name = !string.IsNullOrEmpty(p.Name) ? p.Name : SelectImportPointsForm.LastSegment(p.Src);
+                    string name = ConfigValidator.ResolveExternalName(Config, Connector, g, p);
                     string type = Config != null ? PathResolver.ResolveType(Config, p.Src) : null;
                     n++;
                     if (type == "bool") obj[name] = n % 2 == 1;
@@ -93,7 +93,7 @@ namespace IxsaNor.BACnetMqttGateway
                 var result = engine.Invoke(entry, arg);
                 if (result.IsString()) return result.AsString();
                 if (result.IsUndefined()) return "undefined";
-                return engine.Invoke("JSON.stringify", result).ToString();
+                return engine.Invoke(engine.Evaluate("JSON.stringify"), result).ToString();
             }
             catch (Exception ex)
             {
@@ -203,6 +203,7 @@ namespace IxsaNor.BACnetMqttGateway
             tableMain.TabIndex = 0;
             // buttonRunReport
             buttonRunReport.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            buttonRunReport.AutoSize = true;
             buttonRunReport.Name = "buttonRunReport";
             buttonRunReport.Size = new Size(160, 30);
             buttonRunReport.Text = "运行 reportJS →";
@@ -210,6 +211,7 @@ namespace IxsaNor.BACnetMqttGateway
             buttonRunReport.Click += buttonRunReport_Click;
             // buttonRunWrite
             buttonRunWrite.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            buttonRunWrite.AutoSize = true;
             buttonRunWrite.Name = "buttonRunWrite";
             buttonRunWrite.Size = new Size(160, 30);
             buttonRunWrite.Text = "运行 writeJS →";
