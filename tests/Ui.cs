@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -13,6 +14,13 @@ namespace GatewayTools.Tests
     /// <summary>Runs UI test bodies on an STA thread, answers modal dialogs, reaches private members.</summary>
     static class Ui
     {
+        static Ui()
+        {
+            // Mono's file dialog opens in the desktop folder when it remembers no folder that
+            // still exists, and stops on a message box when that folder is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
+        }
+
         public static void Run(Action body)
         {
             Exception error = null;
