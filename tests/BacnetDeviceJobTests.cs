@@ -41,14 +41,14 @@ namespace GatewayTools.Tests
             withWindow((f, dialogs) =>
             {
                 dialogs.File = file;
-                act(f, "btnOpen", "已加载");
-                act(f, "btnWriteConfig", "配置写入成功");
+                Ui.Click(f, "btnOpen", "已加载");
+                Ui.Click(f, "btnWriteConfig", "配置写入成功");
                 string kept = _devices[0].Config;
                 Assert.Equal(ConfigIO.SaveToString(Ui.Get<GatewayConfig>(f, "_config"), ProductCatalog.Default), kept);
                 Assert.Contains("\"v1\"", kept);
 
-                act(f, "btnNew", "新建配置");
-                act(f, "btnReadConfig", "配置读取成功");
+                Ui.Click(f, "btnNew", "新建配置");
+                Ui.Click(f, "btnReadConfig", "配置读取成功");
                 Assert.Equal(kept, ConfigIO.SaveToString(Ui.Get<GatewayConfig>(f, "_config"), ProductCatalog.Default));
                 Assert.Contains("配置写入成功", dialogs.Texts);
             });
@@ -62,10 +62,10 @@ namespace GatewayTools.Tests
             _devices[0].LoseNextChunk = true;
             withWindow((f, dialogs) =>
             {
-                act(f, "btnWriteConfig", "配置写入失败（MD5 校验或应答超时）");
+                Ui.Click(f, "btnWriteConfig", "配置写入失败（MD5 校验或应答超时）");
                 Assert.Equal("{}", _devices[0].Config);
                 Assert.Contains("配置写入失败（MD5 校验或应答超时）", dialogs.Texts);
-                Assert.DoesNotContain("配置写入成功", console(f));
+                Assert.DoesNotContain("配置写入成功", Ui.ConsoleText(f));
             });
         }
 
@@ -77,19 +77,19 @@ namespace GatewayTools.Tests
                 TreeView tree = Ui.Get<TreeView>(f, "treeView");
                 tree.SelectedNode = tree.Nodes["netcfg"];
                 TextBox ip = Ui.Find<TextBox>(f, "txtLanIp"), mask = Ui.Find<TextBox>(f, "txtLanMask"), gw = Ui.Find<TextBox>(f, "txtLanGw");
-                actOn(f, Ui.Find<Button>(f, "btnGetLan"), "IP信息获取完成");
+                Ui.Click(f, Ui.Find<Button>(f, "btnGetLan"), "IP信息获取完成");
                 Assert.Equal("192.168.1.101", ip.Text);
                 Assert.True(Ui.Find<RadioButton>(f, "radLanStatic").Checked);
 
                 ip.Text = "192.168.1.150";
                 mask.Text = "255.255.255.0";
                 gw.Text = "192.168.1.1";
-                actOn(f, Ui.Find<Button>(f, "btnSetLan"), null, () => dialogs.Texts.Contains("IP信息配置成功"));
+                Ui.Click(f, Ui.Find<Button>(f, "btnSetLan"), null, () => dialogs.Texts.Contains("IP信息配置成功"));
                 ip.Text = mask.Text = gw.Text = "";
-                actOn(f, Ui.Find<Button>(f, "btnGetLan"), "IP信息获取完成");
+                Ui.Click(f, Ui.Find<Button>(f, "btnGetLan"), "IP信息获取完成");
                 Assert.Equal(new[] { "192.168.1.150", "255.255.255.0", "192.168.1.1" }, new[] { ip.Text, mask.Text, gw.Text });
 
-                act(f, "btnSearch", "搜索到 2 台设备");
+                Ui.Click(f, "btnSearch", "搜索到 2 台设备");
                 Assert.Contains(Ui.Get<ListView>(f, "listViewDevice").Items.Cast<ListViewItem>(), i => i.Text == "192.168.1.150");
             });
         }
@@ -100,9 +100,9 @@ namespace GatewayTools.Tests
             _devices[0].Config = "{}";
             withWindow((f, dialogs) =>
             {
-                act(f, "btnReboot", "设备重启中...", () => _devices[0].Reboots == 1);
+                Ui.Click(f, "btnReboot", "设备重启中...", () => _devices[0].Reboots == 1);
                 Assert.Equal("{}", _devices[0].Config);
-                act(f, "btnRestore", "设备已恢复出厂设置!", () => _devices[0].Restores == 1);
+                Ui.Click(f, "btnRestore", "设备已恢复出厂设置!", () => _devices[0].Restores == 1);
                 Assert.Null(_devices[0].Config);
                 Assert.Equal(0, _devices[1].Reboots + _devices[1].Restores);
             });
@@ -117,10 +117,10 @@ namespace GatewayTools.Tests
             withWindow((f, dialogs) =>
             {
                 dialogs.File = file;
-                act(f, "btnFwUpdate", "固件更新完成");
+                Ui.Click(f, "btnFwUpdate", "固件更新完成");
                 Assert.Equal(image.Concat(Enumerable.Repeat((byte)0xFF, 168)), _devices[0].Firmware);
-                Assert.Contains("固件进度 33%", console(f));
-                Assert.Contains("固件进度 100%", console(f));
+                Assert.Contains("固件进度 33%", Ui.ConsoleText(f));
+                Assert.Contains("固件进度 100%", Ui.ConsoleText(f));
                 Assert.False(Ui.Get<ToolStripProgressBar>(f, "progressFw").Visible);
             });
             File.Delete(file);
@@ -130,15 +130,11 @@ namespace GatewayTools.Tests
         // then waits for UdpComm to be idle before closing.
         void withWindow(Action<MainForm, Ui.Dialogs> body)
         {
-            Ui.Run(() =>
+            Ui.Window(() => new MainForm(ProductCatalog.Default), form =>
             {
-                TextWriter stdout = Console.Out;
-                var form = new MainForm(ProductCatalog.Default);
-                var dialogs = new Ui.Dialogs();
-                try
+                using (var dialogs = new Ui.Dialogs())
                 {
-                    form.Show();
-                    act(form, "btnSearch", "搜索到 2 台设备");
+                    Ui.Click(form, "btnSearch", "搜索到 2 台设备");
                     Ui.Get<ListView>(form, "listViewDevice").Items.Cast<ListViewItem>()
                         .First(i => i.SubItems[1].Text == _devices[0].Mac).Selected = true;
                     body(form, dialogs);
@@ -147,32 +143,7 @@ namespace GatewayTools.Tests
                     busy.ReleaseMutex();
                     Ui.WaitFor(() => false, 200);
                 }
-                finally
-                {
-                    dialogs.Dispose();
-                    form.Close();
-                    Console.SetOut(stdout);
-                }
             });
-        }
-
-        static string console(MainForm f)
-        {
-            return Ui.Get<TextBox>(f, "textBoxConsole").Text;
-        }
-
-        static void act(MainForm f, string button, string expect, Func<bool> done = null)
-        {
-            actOn(f, Ui.Get<ToolStripButton>(f, button), expect, done);
-        }
-
-        // Clears the console, clicks, and waits until the console shows expect and done holds.
-        static void actOn(MainForm f, object button, string expect, Func<bool> done = null)
-        {
-            Ui.Get<TextBox>(f, "textBoxConsole").Clear();
-            Ui.Call(button, "PerformClick");
-            Assert.True(Ui.WaitFor(() => (expect == null || console(f).Contains(expect)) && (done == null || done()), 30000),
-                "waiting for " + expect + ", console:\n" + console(f));
         }
 
         static string temp(string extension, string text)

@@ -42,42 +42,12 @@ namespace GatewayTools.Tests
             return path;
         }
 
-        /// <summary>Like Ui.OnDialog, for forms Mono keeps internal (file dialogs, message boxes).</summary>
-        static void onForm(string typeName, Action<Form> act)
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().Name == typeName);
-                if (f == null) return;
-                timer.Stop();
-                timer.Dispose();
-                act(f);
-            };
-            timer.Start();
-        }
-
-        static void click(Form f, string text)
-        {
-            f.Controls.OfType<Button>().First(b => b.Text == text).PerformClick();
-        }
-
-        /// <summary>Answers the toolbar's open/save file dialog with path, the way a user types it.</summary>
-        static void answerFileDialog(string path)
-        {
-            onForm("DialogForm", f =>
-            {
-                f.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                click(f, f.Controls.OfType<Button>().Any(b => b.Text == "Save") ? "Save" : "Open");
-            });
-        }
-
         /// <summary>MainForm with the default (BACnet + MQTT) model and a file opened through the toolbar.</summary>
         static MainForm open(string path)
         {
             var form = new MainForm(ProductCatalog.Default);
             form.Show();
-            answerFileDialog(path);
+            Ui.AnswerFileDialog(path);
             Ui.Call(form, "buttonLoad_Click", form, EventArgs.Empty);
             return form;
         }
@@ -114,8 +84,6 @@ namespace GatewayTools.Tests
 
         static GatewayConfig config(MainForm form) { return Ui.Get<GatewayConfig>(form, "_config"); }
 
-        static string console(MainForm form) { return Ui.Get<TextBox>(form, "textBoxConsole").Text; }
-
         static List<string> column(Control editor, string grid, string col)
         {
             return Ui.Get<DataGridView>(editor, grid).Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
@@ -138,7 +106,7 @@ namespace GatewayTools.Tests
         [Fact]
         public void EveryTreeNodeOpensItsPageAndEditsSurviveSaveAndReload()
         {
-            string saved = tempFile(), asked = null;
+            string saved = tempFile();
             var editors = new Dictionary<Type, Type>
             {
                 { typeof(SerialNodeTag), typeof(UserControlSerialPort) }, { typeof(ExternalSlaveNodeTag), typeof(UserControlMaster) },
@@ -171,11 +139,12 @@ namespace GatewayTools.Tests
                     Ui.Find<TextBox>(page<UserControlMqtt>(form, "mqtt:c:0"), "textBoxReportJs").Text = "function useJsConvertToJson0(obj) { return obj; }";
                     Ui.Find<TextBox>(page<UserControlMqttGroup>(form, "mqtt:c:0:group:0"), "textBoxTopic").Text = "gw/up2";
                     // The check before saving finds warnings only (e.g. no write topic); the user saves anyway.
-                    answerFileDialog(saved);
-                    onForm("MessageBoxForm", f => { asked = Ui.Get<string>(f, "msgbox_text"); click(f, "Yes"); });
-                    Ui.Call(form, "buttonSave_Click", form, EventArgs.Empty);
-                    Assert.Contains("0 个错误", asked);
-                    Assert.Contains("已保存: " + saved, console(form));
+                    using (var dialogs = new Ui.Dialogs { File = saved })
+                    {
+                        Ui.Call(form, "buttonSave_Click", form, EventArgs.Empty);
+                        Assert.Contains("0 个错误", dialogs.Texts.Single());
+                    }
+                    Assert.Contains("已保存: " + saved, Ui.ConsoleText(form));
                 });
                 withForm(File.ReadAllText(saved), form =>
                 {
@@ -195,8 +164,8 @@ namespace GatewayTools.Tests
             string saved = tempFile(), asked = null;
             withForm(Sample.Replace(@"""name"": ""t2""", @"""name"": ""t1"""), form =>
             {
-                answerFileDialog(saved);
-                onForm("MessageBoxForm", f => { asked = Ui.Get<string>(f, "msgbox_text"); click(f, "No"); });
+                Ui.AnswerFileDialog(saved);
+                Ui.OnDialog("MessageBoxForm", f => { asked = Ui.Get<string>(f, "msgbox_text"); f.Controls.OfType<Button>().First(b => b.Text == "No").PerformClick(); });
                 Ui.Call(form, "buttonSave_Click", form, EventArgs.Empty);
             });
             Assert.Contains("名称与本通道其它标签重复", asked);

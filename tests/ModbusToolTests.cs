@@ -19,21 +19,7 @@ namespace GatewayTools.Tests
     {
         static void withWindow(Action<MainForm> body)
         {
-            Ui.Run(() =>
-            {
-                TextWriter old = Console.Out;
-                MainForm form = new MainForm();
-                try
-                {
-                    form.Show();
-                    body(form);
-                }
-                finally
-                {
-                    form.Close();
-                    Console.SetOut(old);
-                }
-            });
+            Ui.Window(() => new MainForm(), body);
         }
 
         static TreeView tree(MainForm f) { return Ui.Get<TreeView>(f, "treeView"); }
@@ -280,13 +266,13 @@ namespace GatewayTools.Tests
                 menu(f, "serial:COM1", "添加从站");
                 menu(f, "serial:COM1:master:0", "添加请求");
                 Ui.Find<TextBox>(open<UserControlSlave>(f, "tcp:slave"), "textBoxSlaveAddress").Text = "9";
-                act(f, "btnWriteConfig", "配置写入成功");
+                Ui.Click(f, "btnWriteConfig", "配置写入成功");
                 string kept = _devices[0].Config;
                 Assert.Equal(ConfigIO.SaveToString(Ui.Get<GatewayConfig>(f, "_config")), kept);
 
-                act(f, "btnNew", "新建配置");
+                Ui.Click(f, "btnNew", "新建配置");
                 Assert.Equal("本机从站  地址1", node(f, "tcp:slave").Text);
-                act(f, "btnReadConfig", "配置读取成功");
+                Ui.Click(f, "btnReadConfig", "配置读取成功");
                 Assert.Equal(kept, ConfigIO.SaveToString(Ui.Get<GatewayConfig>(f, "_config")));
                 Assert.Equal("本机从站  地址9", node(f, "tcp:slave").Text);
                 Assert.Equal("请求1  FC03 @0", node(f, "serial:COM1:master:0:req:0").Text);
@@ -301,7 +287,7 @@ namespace GatewayTools.Tests
             withDevice(1, (f, dialogs) =>
             {
                 setMode(f, 1);
-                act(f, "btnReadConfig", "设备无配置文件");
+                Ui.Click(f, "btnReadConfig", "设备无配置文件");
                 Assert.Equal(new[] { "设备无配置文件" }, dialogs.Texts);
                 Assert.NotNull(node(f, "pt"));
             });
@@ -313,9 +299,9 @@ namespace GatewayTools.Tests
             _devices[1].Config = "{}";
             withDevice(1, (f, dialogs) =>
             {
-                act(f, "btnReboot", "设备重启中...", () => _devices[1].Reboots == 1);
+                Ui.Click(f, "btnReboot", "设备重启中...", () => _devices[1].Reboots == 1);
                 Assert.Equal("{}", _devices[1].Config);
-                act(f, "btnRestore", "设备已恢复出厂设置!", () => _devices[1].Restores == 1);
+                Ui.Click(f, "btnRestore", "设备已恢复出厂设置!", () => _devices[1].Restores == 1);
                 Assert.Null(_devices[1].Config);
                 Assert.Equal(0, _devices[0].Reboots + _devices[0].Restores);
             });
@@ -328,7 +314,7 @@ namespace GatewayTools.Tests
             {
                 using (var dialogs = new Ui.Dialogs())
                 {
-                    act(f, "btnSearch", "搜索到 2 台设备");
+                    Ui.Click(f, "btnSearch", "搜索到 2 台设备");
                     Ui.Get<ListView>(f, "listViewDevice").Items.Cast<ListViewItem>()
                         .Single(x => x.SubItems[1].Text == _devices[i].Mac).Selected = true;
                     body(f, dialogs);
@@ -337,17 +323,6 @@ namespace GatewayTools.Tests
                     busy.ReleaseMutex();
                 }
             });
-        }
-
-        static string console(MainForm f) { return Ui.Get<TextBox>(f, "textBoxConsole").Text; }
-
-        // Clears the console, clicks, and waits until the console shows expect and done holds.
-        static void act(MainForm f, string button, string expect, Func<bool> done = null)
-        {
-            Ui.Get<TextBox>(f, "textBoxConsole").Clear();
-            Ui.Get<ToolStripButton>(f, button).PerformClick();
-            Assert.True(Ui.WaitFor(() => console(f).Contains(expect) && (done == null || done()), 30000),
-                "waiting for " + expect + ", console:\n" + console(f));
         }
     }
 }

@@ -127,27 +127,18 @@ namespace GatewayTools.Tests
         {
             pickDevice(form);
             string written = parameter(form).getConfig().ToString(Newtonsoft.Json.Formatting.None);
-            click(form, "buttonWriteConfig", "配置完成");
+            Ui.Click(form, "buttonWriteConfig", "配置完成");
             Assert.Equal(written, _device[0].Config);
             Ui.Find<ComboBox>(form, "comboBoxManufacturer").SelectedItem = "Modbus";
             Assert.Empty(rows(form).Items);
-            click(form, "buttonReadConfig", "配置读取完成");
+            Ui.Click(form, "buttonReadConfig", "配置读取完成");
             Assert.True(Ui.WaitFor(() => rows(form).Items.Count == 2));
         }
 
         static void pickDevice(MainForm form)
         {
-            click(form, "buttonSearch", "搜索到 1 台设备");
+            Ui.Click(form, "buttonSearch", "搜索到 1 台设备");
             Ui.Find<ListView>(form, "listViewDevice").Items[0].Selected = true;
-        }
-
-        /// <summary>Clears the window's console, clicks the button and waits until the console shows expect.</summary>
-        static void click(MainForm form, string button, string expect)
-        {
-            TextBox console = Ui.Find<TextBox>(form, "textBoxConsole");
-            console.Clear();
-            Ui.Find<Button>(form, button).PerformClick();
-            Assert.True(Ui.WaitFor(() => console.Text.Contains(expect), 15000), "waiting for " + expect + ", console:\n" + console.Text);
         }
 
         [Fact]
@@ -159,7 +150,7 @@ namespace GatewayTools.Tests
             {
                 MainForm form = s7Channel();
                 pickDevice(form);
-                click(form, "buttonWriteConfig", "配置失败2");
+                Ui.Click(form, "buttonWriteConfig", "配置失败2");
                 Assert.Equal("{}", _device[0].Config);
                 form.Close();
             });
@@ -189,22 +180,6 @@ namespace GatewayTools.Tests
             });
         }
 
-        /// <summary>Answers the next Mono file dialog with this path.</summary>
-        static void answerFileDialog(string path)
-        {
-            var timer = new System.Windows.Forms.Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().Name == "DialogForm");
-                if (f == null) return;
-                timer.Stop();
-                object dialog = Ui.Get<object>(f, "owner");
-                Ui.Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
-                Ui.Get<Button>(dialog, "openSaveButton").PerformClick();
-            };
-            timer.Start();
-        }
-
         [Fact]
         public void EtherNetIpCsvExportThenImportKeepsTheRows()
         {
@@ -214,11 +189,11 @@ namespace GatewayTools.Tests
                 Ui.Run(() =>
                 {
                     MainForm form = eipChannel();
-                    answerFileDialog(path);
+                    Ui.AnswerFileDialog(path);
                     Ui.Find<Button>(parameter(form), "buttonExport").PerformClick();
                     Assert.True(File.Exists(path));
                     Ui.Find<Button>(parameter(form), "buttonClear").PerformClick();
-                    answerFileDialog(path);
+                    Ui.AnswerFileDialog(path);
                     Ui.Find<Button>(parameter(form), "buttonImport").PerformClick();
                     assertEip(form);
                     form.Close();

@@ -38,16 +38,83 @@ namespace GatewayTools.Tests
         /// <summary>When the next visible form of type T shows (a modal dialog), hands it to act.</summary>
         public static void OnDialog<T>(Action<T> act) where T : Form
         {
+            onNext(f => f is T, f => act((T)f));
+        }
+
+        /// <summary>Like OnDialog&lt;T&gt;, for forms Mono keeps internal ("MessageBoxForm", "DialogForm").</summary>
+        public static void OnDialog(string typeName, Action<Form> act)
+        {
+            onNext(f => f.GetType().Name == typeName, act);
+        }
+
+        static void onNext(Func<Form, bool> match, Action<Form> act)
+        {
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                T f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && match(x));
                 if (f == null) return;
                 timer.Stop();
                 timer.Dispose();
                 act(f);
             };
             timer.Start();
+        }
+
+        /// <summary>Answers the next Mono file dialog (open or save) with path, the way a user types it.</summary>
+        public static void AnswerFileDialog(string path)
+        {
+            OnDialog("DialogForm", f => fillFileDialog(f, path));
+        }
+
+        static void fillFileDialog(Form f, string path)
+        {
+            object dialog = Get<object>(f, "owner");
+            Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
+            Get<Button>(dialog, "openSaveButton").PerformClick();
+        }
+
+        /// <summary>The window's console text (under Mono, MainForm sends Console there).</summary>
+        public static string ConsoleText(Form window)
+        {
+            return Get<TextBox>(window, "textBoxConsole").Text;
+        }
+
+        /// <summary>Clicks the window's button field of this name; see the other Click.</summary>
+        public static void Click(Form window, string button, string expect, Func<bool> done = null)
+        {
+            Click(window, Get<object>(window, button), expect, done);
+        }
+
+        /// <summary>Clears the window's console, clicks button (a Button or ToolStripButton) and waits
+        /// until the console shows expect (unless null) and done (if given) holds.</summary>
+        public static void Click(Form window, object button, string expect, Func<bool> done = null)
+        {
+            Get<TextBox>(window, "textBoxConsole").Clear();
+            Call(button, "PerformClick");
+            Assert.True(WaitFor(() => (expect == null || ConsoleText(window).Contains(expect)) && (done == null || done()), 30000),
+                "waiting for " + expect + ", console:\n" + ConsoleText(window));
+        }
+
+        /// <summary>Runs body on a shown window made by create, on an STA thread; afterwards closes
+        /// the window and gives Console back its writer.</summary>
+        public static void Window<T>(Func<T> create, Action<T> body) where T : Form
+        {
+            Run(() =>
+            {
+                TextWriter stdout = Console.Out;
+                T f = create();
+                try
+                {
+                    f.Show();
+                    body(f);
+                }
+                finally
+                {
+                    f.Close();
+                    Console.SetOut(stdout);
+                }
+            });
         }
 
         /// <summary>Pumps messages until cond holds or the time runs out.</summary>
@@ -119,9 +186,7 @@ namespace GatewayTools.Tests
                     else if (f.GetType().Name == "DialogForm")
                     {
                         _answered.Add(f);
-                        object dialog = Ui.Get<object>(f, "owner");
-                        Ui.Get<ComboBox>(dialog, "fileNameComboBox").Text = File;
-                        Ui.Get<Button>(dialog, "openSaveButton").PerformClick();
+                        fillFileDialog(f, File);
                     }
                 }
             }
