@@ -1,24 +1,38 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using IxsaNor.CustomView;
 using IxsaNor.IEC104_TCP;
 using IxsaNor.TCP_IEC104;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace GatewayTools.Tests
 {
-    /// <summary>The IEC104 gateway window (iec104): device pages, point import, IEC104 parameters, one JSON config.</summary>
-    public class Iec104ToolTests
+    /// <summary>The IEC104 gateway window (iec104): device pages, point import, IEC104 parameters, one JSON config;
+    /// search, write and read through the real UdpComm, against the stand-in.</summary>
+    public class Iec104ToolTests : IClassFixture<DeviceFixture>
     {
+        readonly DeviceFixture _devices;
+
+        public Iec104ToolTests(DeviceFixture devices)
+        {
+            _devices = devices;
+            devices.Reset();
+        }
+
         [Fact]
-        public void DevicePagesSurviveTheConfigRoundTrip()
+        public void DevicePagesAndParametersSurviveAWriteToTheDeviceAndAReadBack()
         {
             withWindow(f =>
             {
+                Ui.Click(f, "buttonSearch", "搜索到 2 台设备");
+                Ui.Find<ListView>(f, "listViewDevice").Items.Cast<ListViewItem>().First(i => i.SubItems[1].Text == _devices[0].Mac).Selected = true;
+                JObject defaults = (JObject)f.getConfig()["iec104"];
+                f.setConfig(new JObject { { "iec104", new JObject(defaults) { ["K"] = 20, ["rootCAPath"] = "/certs/root.pem" } }, { "devices", new JArray() } });
+
                 var modbus = (UserControlModbus)add(f, "ModbusTCP");
                 Ui.Find<TextBox>(modbus, "textBoxIp").Text = "10.0.0.5";
                 Ui.Get<Button>(modbus, "buttonAdd").PerformClick();
@@ -32,17 +46,20 @@ namespace GatewayTools.Tests
                 cell(rows, 0, 2).Text = "ep4";
                 cell(rows, 3, 2).Text = "ep1";
                 ((CheckBox)cell(rows, 5, 1)).Checked = false;
+                string written = f.getConfig().ToString(Formatting.None);
 
-                string written = f.getConfig().ToString();
-                var back = new MainForm();
-                back.Show();
-                back.setConfig(JObject.Parse(written));
-                Assert.Equal(written, back.getConfig().ToString());
-                Assert.Equal(new[] { "ModbusTCP-1", "IEC103-1", "DLT645-1" }, tabs(back).Select(p => p.Text));
-                Assert.Equal(2, slavePages(tabs(back)[0].Controls[0]).Count());
-                back.Close();
+                Ui.Click(f, "buttonWrite", "配置完成");
+                Assert.Equal(written, _devices[0].Config);
+                // Cleared as a new window starts: default parameters, no device pages.
+                f.setConfig(new JObject { { "iec104", defaults }, { "devices", new JArray() } });
+                Ui.Click(f, "buttonRead", "配置已载入");
+                Assert.Equal(written, f.getConfig().ToString(Formatting.None));
+                Assert.Equal(new[] { "ModbusTCP-1", "IEC103-1", "DLT645-1" }, tabs(f).Select(p => p.Text));
+                Assert.Equal(2, slavePages(tabs(f)[0].Controls[0]).Count());
 
-                JArray devices = (JArray)f.getConfig()["devices"];
+                JObject config = f.getConfig();
+                Assert.Equal("20 /certs/root.pem", config["iec104"]["K"] + " " + config["iec104"]["rootCAPath"]);
+                JArray devices = (JArray)config["devices"];
                 Assert.Equal("10.0.0.5", (string)devices[0]["config"]["parameter"]["ip"]);
                 Assert.Equal(new[] { 0, 4 }, devices[0]["config"]["datas"].Select(p => (int)p["register"]));
                 Assert.Equal("1,2", (string)devices[1]["config"]["extendedParameters"]["cpu"]);
@@ -88,7 +105,7 @@ namespace GatewayTools.Tests
 
                 // A second page starts as coils, which take only bool points: nothing comes in.
                 Ui.Get<Button>(modbus, "buttonAdd").PerformClick();
-                using (var messages = new Messages())
+                using (var messages = new Ui.Dialogs())
                 {
                     Ui.OnDialog<ImportDataForm>(d =>
                     {
@@ -162,7 +179,7 @@ namespace GatewayTools.Tests
                     k.Text = "";
                     Ui.Find<Button>(d, "buttonOK").PerformClick();
                 });
-                using (var messages = new Messages())
+                using (var messages = new Ui.Dialogs())
                 {
                     Ui.Find<Button>(f, "buttonIEC104").PerformClick();
                     Assert.True(Ui.WaitFor(() => messages.Texts.Count > 0));
@@ -176,21 +193,7 @@ namespace GatewayTools.Tests
 
         static void withWindow(Action<MainForm> body)
         {
-            Ui.Run(() =>
-            {
-                TextWriter stdout = Console.Out;
-                var f = new MainForm();
-                try
-                {
-                    f.Show();
-                    body(f);
-                }
-                finally
-                {
-                    f.Close();
-                    Console.SetOut(stdout);
-                }
-            });
+            Ui.Window(() => new MainForm(), body);
         }
 
         // Adds a device page through the protocol combo and the add button; returns its editor.
@@ -219,33 +222,6 @@ namespace GatewayTools.Tests
         static Control cell(EXListView list, int row, int column)
         {
             return ((EXControlListViewSubItem)list.Items[row].SubItems[column]).MyControl;
-        }
-
-        /// <summary>While alive, answers each message box (a form under Mono) with OK and keeps its text.</summary>
-        sealed class Messages : IDisposable
-        {
-            public readonly List<string> Texts = new List<string>();
-            readonly HashSet<Form> _answered = new HashSet<Form>();
-            readonly Timer _timer = new Timer { Interval = 50 };
-
-            public Messages()
-            {
-                _timer.Tick += (s, e) =>
-                {
-                    foreach (Form m in Application.OpenForms.Cast<Form>().Where(x => x.Visible && x.GetType().Name == "MessageBoxForm").ToList())
-                    {
-                        if (!_answered.Add(m)) continue;
-                        Texts.Add(Ui.Get<string>(m, "msgbox_text"));
-                        m.DialogResult = DialogResult.OK;
-                    }
-                };
-                _timer.Start();
-            }
-
-            public void Dispose()
-            {
-                _timer.Dispose();
-            }
         }
     }
 }
