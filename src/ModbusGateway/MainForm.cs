@@ -2,9 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Net.NetworkInformation;
 using System.Threading;
 using System.Windows.Forms;
+using IxsaNor.BACnetMqttGateway.Library;
 using IxsaNor.ModbusGateway.Config;
 using IxsaNor.ModbusGateway.Model;
 using IxsaNor.ModbusGateway.Udp;
@@ -49,25 +49,14 @@ namespace IxsaNor.ModbusGateway
         /// <summary>每次通信前按所选网卡设置本地地址，在后台线程执行</summary>
         private void udp(ThreadStart job)
         {
-            _udpComm.setLocalIp(comboBox_NetCard.Text.Split('(')[0].Trim());
+            _udpComm.setLocalIp(BACnetMqttGateway.Config.ConfigIO.IpOfDisplay(comboBox_NetCard.Text));
             new Thread(job) { IsBackground = true }.Start();
         }
 
         private void fillNetCardList()
         {
             comboBox_NetCard.Items.Clear();
-            foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
-            {
-                if (nic.OperationalStatus != OperationalStatus.Up)
-                    continue;
-                foreach (UnicastIPAddressInformation ipInfo in nic.GetIPProperties().UnicastAddresses)
-                {
-                    string ip = ipInfo.Address.ToString();
-                    // 只列 IPv4，跳过回环地址；显示为 "IP (网卡名)"
-                    if (ipInfo.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork && !ip.StartsWith("127."))
-                        comboBox_NetCard.Items.Add(ip + " (" + nic.Name + ")");
-                }
-            }
+            comboBox_NetCard.Items.AddRange(MyTool.NetCardList().ToArray());
             if (comboBox_NetCard.Items.Count > 0)
                 comboBox_NetCard.SelectedIndex = 0;
         }

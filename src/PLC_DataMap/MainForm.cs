@@ -2,9 +2,9 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
-using System.Net.NetworkInformation;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
+using IxsaNor.BACnetMqttGateway.Library;
 using IxsaNor.PLC_DataMap.Udp;
 
 namespace IxsaNor.PLC_DataMap
@@ -56,21 +56,7 @@ namespace IxsaNor.PLC_DataMap
         {
             try
             {
-                foreach (var nic in NetworkInterface.GetAllNetworkInterfaces())
-                {
-                    if (nic.OperationalStatus != OperationalStatus.Up)
-                        continue;
-                    foreach (var ipInfo in nic.GetIPProperties().UnicastAddresses)
-                    {
-                        // 只列 IPv4，跳过回环地址
-                        if (ipInfo.Address.AddressFamily != System.Net.Sockets.AddressFamily.InterNetwork)
-                            continue;
-                        string ip = ipInfo.Address.ToString();
-                        if (ip.StartsWith("127."))
-                            continue;
-                        comboBox_NetCard.Items.Add(ip + " (" + nic.Name + ")");
-                    }
-                }
+                comboBox_NetCard.Items.AddRange(MyTool.NetCardList().ToArray());
                 comboBox_NetCard.SelectedIndex = comboBox_NetCard.Items.Count > 0 ? 0 : -1;
             }
             catch (Exception ex)
@@ -82,7 +68,7 @@ namespace IxsaNor.PLC_DataMap
         /// <summary>UDP 用所选网卡的 IP；换了网卡就关掉旧套接字，下次发送时按新 IP 重开</summary>
         private void setLocalIp()
         {
-            string ip = comboBox_NetCard.Text.Split(' ')[0];
+            string ip = BACnetMqttGateway.Config.ConfigIO.IpOfDisplay(comboBox_NetCard.Text);
             if (ip != _udpComm.locolIp)
             {
                 _udpComm.close();

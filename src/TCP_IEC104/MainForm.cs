@@ -3,10 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using System.Net;
-using System.Net.NetworkInformation;
-using System.Net.Sockets;
 using System.Windows.Forms;
+using IxsaNor.BACnetMqttGateway.Library;
 using IxsaNor.CustomView;
 using IxsaNor.IEC104_TCP;
 using IxsaNor.TCP_IEC104.Udp;
@@ -62,16 +60,7 @@ namespace IxsaNor.TCP_IEC104
 
         private void fillNetCardList()
         {
-            foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
-            {
-                if (nic.OperationalStatus != OperationalStatus.Up)
-                    continue;
-                foreach (UnicastIPAddressInformation ip in nic.GetIPProperties().UnicastAddresses)
-                {
-                    if (ip.Address.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(ip.Address))
-                        comboBoxNetCard.Items.Add(ip.Address.ToString());
-                }
-            }
+            comboBoxNetCard.Items.AddRange(MyTool.NetCardList().ToArray());
             if (comboBoxNetCard.Items.Count > 0)
                 comboBoxNetCard.SelectedIndex = 0;
         }
@@ -80,7 +69,7 @@ namespace IxsaNor.TCP_IEC104
         {
             // UdpComm 在首次发送时绑定本地 IP，换网卡后关闭套接字以便重新绑定
             udpComm.close();
-            udpComm.locolIp = comboBoxNetCard.Text;
+            udpComm.locolIp = BACnetMqttGateway.Config.ConfigIO.IpOfDisplay(comboBoxNetCard.Text);
         }
 
         private void buttonSearch_Click(object sender, EventArgs e)

@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
 
 namespace IxsaNor.BACnetMqttGateway.Library
 {
     /// <summary>
-    /// UDP 报文里 MAC / IP 字段与字符串的互转，以及设备地址。
+    /// UDP 报文里 MAC / IP 字段与字符串的互转，设备地址，以及本机网卡列表。
     /// </summary>
     public static class MyTool
     {
@@ -31,6 +34,23 @@ namespace IxsaNor.BACnetMqttGateway.Library
         {
             string address = Environment.GetEnvironmentVariable("DEVICE_ADDRESS");
             return string.IsNullOrEmpty(address) ? named : IPAddress.Parse(address.Trim());
+        }
+
+        /// <summary>已启用网卡的 IPv4 地址（跳过回环 127.x，到不了网关），写作 "IP (网卡名)"</summary>
+        public static List<string> NetCardList()
+        {
+            List<string> list = new List<string>();
+            foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
+            {
+                if (nic.OperationalStatus != OperationalStatus.Up)
+                    continue;
+                foreach (UnicastIPAddressInformation ipInfo in nic.GetIPProperties().UnicastAddresses)
+                {
+                    if (ipInfo.Address.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(ipInfo.Address))
+                        list.Add(ipInfo.Address + " (" + nic.Name + ")");
+                }
+            }
+            return list;
         }
     }
 }
