@@ -47,8 +47,16 @@ namespace GatewayTools.Tests
                 Assert.Equal(ConfigIO.SaveToString(Ui.Get<GatewayConfig>(f, "_config"), ProductCatalog.Default), kept);
                 Assert.Contains("\"v1\"", kept);
 
+                // The focus inside an open page: an editor's grid on 新建, the device list on the read.
+                TreeView tree = Ui.Get<TreeView>(f, "treeView");
+                tree.SelectedNode = tree.Nodes.Find("virtual", true).Single();
+                Assert.True(Ui.Find<DataGridView>(f, "dataGridViewPoints").Focus());
                 Ui.Click(f, "btnNew", "新建配置");
+                tree.SelectedNode = tree.Nodes["devices"];
+                Assert.True(Ui.Get<ListView>(f, "listViewDevice").Focus());
                 Ui.Click(f, "btnReadConfig", "配置读取成功");
+                Assert.True(f.Visible);
+                Assert.NotNull(tree.Nodes.Find("virtual", true).SingleOrDefault());
                 Assert.Equal(kept, ConfigIO.SaveToString(Ui.Get<GatewayConfig>(f, "_config"), ProductCatalog.Default));
                 Assert.Contains("配置写入成功", dialogs.Texts);
             });

@@ -898,6 +898,9 @@ namespace IxsaNor.BACnetMqttGateway
         private void closeAllTabs()
         {
             // Runs backward because RemoveAt shifts the later indexes.
+            // Mono moves the focus out of a removed page through a stale tab index and
+            // throws, so the tree takes the focus first.
+            treeView.Select();
             for (int i = tabControl.TabPages.Count - 1; i >= 0; i--)
                 tabControl.TabPages.RemoveAt(i);
         }
@@ -907,6 +910,7 @@ namespace IxsaNor.BACnetMqttGateway
         {
             // Flush before removing so closed editors still save their edits to _config.
             flushAllTabs();
+            treeView.Select();
             for (int i = tabControl.TabPages.Count - 1; i >= 0; i--)
             {
                 string k = tabControl.TabPages[i].Tag as string;
@@ -939,6 +943,7 @@ namespace IxsaNor.BACnetMqttGateway
         private void closeCurrentTab_Click(object sender, EventArgs e)
         {
             flushAllTabs();
+            treeView.Select();
             if (tabControl.SelectedTab != null)
                 tabControl.TabPages.Remove(tabControl.SelectedTab);
         }
@@ -947,6 +952,7 @@ namespace IxsaNor.BACnetMqttGateway
         {
             flushAllTabs();
             TabPage keep = tabControl.SelectedTab;
+            treeView.Select();
             for (int i = tabControl.TabPages.Count - 1; i >= 0; i--)
             {
                 if (tabControl.TabPages[i] != keep)
