@@ -34,7 +34,11 @@ namespace GatewayTools.Tests
                 f.setConfig(new JObject { { "iec104", new JObject(defaults) { ["K"] = 20, ["rootCAPath"] = "/certs/root.pem" } }, { "devices", new JArray() } });
 
                 var modbus = (UserControlModbus)add(f, "ModbusTCP");
-                Ui.Find<TextBox>(modbus, "textBoxIp").Text = "10.0.0.5";
+                TextBox ip = Ui.Find<TextBox>(modbus, "textBoxIp");
+                ip.Text = "10.0.0.500";
+                Assert.Equal(System.Drawing.Color.Red, ip.BackColor);
+                ip.Text = "10.0.0.5";
+                Assert.Equal(System.Drawing.SystemColors.Control, ip.BackColor);
                 Ui.Get<Button>(modbus, "buttonAdd").PerformClick();
                 Ui.Find<ComboBox>(slavePage(modbus, 1), "comboBoxRegister").SelectedIndex = 3;
                 var iec103 = (UserControlIEC103)add(f, "IEC103");
@@ -118,7 +122,34 @@ namespace GatewayTools.Tests
                     Assert.Equal("线圈和离散输入只能导入bool类型数据。", messages.Texts.Single());
                 }
                 Assert.Empty(f.getConfig()["devices"][1]["config"]["datas"][1]["datas"]);
+
+                // A later import goes on at the next free address, also after a write and a read back.
+                cell(rows, 3, 2).Text = "ep1";
+                importOnly(page, "ep1");
+                Ui.Click(f, "buttonSearch", "搜索到 2 台设备");
+                Ui.Find<ListView>(f, "listViewDevice").Items[0].Selected = true;
+                Ui.Click(f, "buttonWrite", "配置完成");
+                f.setConfig(new JObject { { "iec104", f.getConfig()["iec104"] }, { "devices", new JArray() } });
+                Ui.Click(f, "buttonRead", "配置已载入");
+                cell(Ui.Get<EXListView>(tabs(f)[0].Controls[0], "exListViewDLT"), 4, 2).Text = "ep0";
+                importOnly(slavePage(tabs(f)[1].Controls[0], 0), "ep0");
+                points = (JArray)f.getConfig()["devices"][1]["config"]["datas"][0]["datas"];
+                Assert.Equal(new[] { "ep4 0", "ep2 2", "ep1 4", "ep0 6" }, points.Select(p => p["name"] + " " + p["addr"]));
             });
+        }
+
+        // Shows the page, then imports through its add button only the named point of those the dialog offers.
+        static void importOnly(UserControlModbusAddress page, string name)
+        {
+            for (Control c = page; c != null; c = c.Parent)
+                if (c is TabPage) ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+            Ui.OnDialog<ImportDataForm>(d =>
+            {
+                foreach (ListViewItem item in Ui.Find<ListView>(d, "listViewPoints").Items)
+                    item.Checked = item.SubItems[1].Text == name;
+                Ui.Find<Button>(d, "buttonOk").PerformClick();
+            });
+            Ui.Get<Button>(page, "buttonAdd").PerformClick();
         }
 
         [Fact]

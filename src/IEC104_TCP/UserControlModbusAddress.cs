@@ -239,7 +239,6 @@ namespace IxsaNor.IEC104_TCP
 			tb.Text = modbusAvailableAddresses.ToString();
 			exListViewAddr.AddControlToSubItem(tb, addrSub);
 			ListViewItem.ListViewSubItem dataLenItem = new ListViewItem.ListViewSubItem(item, getAddressLen(dp.dataType).ToString());
-			modbusAvailableAddresses += getAddressLen(dp.dataType);
 			EXControlListViewSubItem buttonSub = new EXControlListViewSubItem();
 			Label l = new Label();
 			l.Text = "✖\uFE0F";

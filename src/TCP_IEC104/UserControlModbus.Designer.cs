@@ -495,6 +495,7 @@ namespace IxsaNor.TCP_IEC104
 			this.textBoxIp.Size = new System.Drawing.Size(94, 21);
 			this.textBoxIp.TabIndex = 1;
 			this.textBoxIp.Text = "192.168.1.2";
+			this.textBoxIp.TextChanged += new System.EventHandler(this.ValidateIpTextBox);
 			// 
 			// label11
 			// 
