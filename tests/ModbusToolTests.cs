@@ -226,6 +226,10 @@ namespace GatewayTools.Tests
                 Ui.Call(com2, "onLeave", null, EventArgs.Empty);
                 Label error = Ui.Find<Label>(com2, "labelPortError");
                 Assert.Equal("与 COM1 监听端口相同", error.Text);
+                // Shown in front of the table that fills the group box (index 0 is the front).
+                Assert.True(error.Visible);
+                Control.ControlCollection group = error.Parent.Controls;
+                Assert.True(group.GetChildIndex(error) < group.GetChildIndex(Ui.Find<TableLayoutPanel>(com2, "tableLayoutPanel1")));
 
                 // A pair whose serial side is a slave dials out and listens on nothing.
                 Ui.Find<ComboBox>(open<UserControlPair>(f, "pt:pair:COM1"), "comboBoxMode").SelectedIndex = 2;

@@ -230,9 +230,9 @@ namespace IxsaNor.ModbusGateway.UserControls
             serialEditor.TabIndex = 1;
             serialEditor.ModeChanged += serialEditor_ModeChanged;
             // groupBoxTcp
+            groupBoxTcp.Controls.Add(labelPortError);
             groupBoxTcp.Controls.Add(tableLayoutPanel1);
             groupBoxTcp.Controls.Add(labelTcpMode);
-            groupBoxTcp.Controls.Add(labelPortError);
             groupBoxTcp.Dock = DockStyle.Fill;
             groupBoxTcp.Location = new Point(0, 495);
             groupBoxTcp.Margin = new Padding(0);
