@@ -152,7 +152,17 @@ namespace GatewayTools.Tests
                     Assert.Equal(4321, cfg.Bacnet.DeviceId);
                     Assert.Equal("gw/up2", cfg.Mqtt[0].Groups[0].Topic);
                     Assert.Equal("function useJsConvertToJson0(obj) { return obj; }", Ui.Find<TextBox>(page<UserControlMqtt>(form, "mqtt:c:0"), "textBoxReportJs").Text);
+                    // COM1's page, then its child page, then back to COM1: a mode change closes the child
+                    // page, and the port page being edited keeps the focus.
+                    ComboBox mode = Ui.Find<ComboBox>(page<UserControlSerialPort>(form, "modbus:serial:COM1"), "comboBoxMode");
                     Assert.Equal("1500", Ui.Find<TextBox>(page<UserControlMaster>(form, "modbus:serial:COM1:slave:0"), "textBoxTimeout").Text);
+                    page<UserControlSerialPort>(form, "modbus:serial:COM1");
+                    Assert.True(mode.Focus());
+                    mode.SelectedIndex = 2;
+                    TabControl tabs = Ui.Get<TabControl>(form, "tabControl");
+                    Assert.DoesNotContain(tabs.TabPages.Cast<TabPage>(), t => ((string)t.Tag ?? "").StartsWith("modbus:serial:COM1:"));
+                    Assert.Equal("modbus:serial:COM1", tabs.SelectedTab.Tag);
+                    Assert.True(mode.Focused);
                 });
             }
             finally { File.Delete(saved); }

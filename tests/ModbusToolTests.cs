@@ -171,6 +171,15 @@ namespace GatewayTools.Tests
                 Assert.Equal(4, (int)j["mapping"]["serial_ports"].Single(p => (string)p["mode"] == "rtu_slave")["slave"]["slave_address"]);
                 Assert.Equal("本机从站  地址9", node(f, "tcp:slave").Text);
                 eachNodeOpensItsEditor(f);
+
+                // A mode change closes the port's 本机从站 page, and the port page being edited keeps the focus.
+                ComboBox mode = Ui.Find<ComboBox>(open<UserControlSerialPort>(f, "serial:COM2"), "comboBoxMode");
+                Assert.True(mode.Focus());
+                mode.SelectedIndex = 1;
+                TabControl tabs = Ui.Get<TabControl>(f, "tabControl");
+                Assert.DoesNotContain(tabs.TabPages.Cast<TabPage>(), t => ((string)t.Tag ?? "").StartsWith("serial:COM2:"));
+                Assert.Equal("serial:COM2", tabs.SelectedTab.Tag);
+                Assert.True(mode.Focused);
             });
         }
 

@@ -910,12 +910,15 @@ namespace IxsaNor.BACnetMqttGateway
         {
             // Flush before removing so closed editors still save their edits to _config.
             flushAllTabs();
-            treeView.Select();
             for (int i = tabControl.TabPages.Count - 1; i >= 0; i--)
             {
                 string k = tabControl.TabPages[i].Tag as string;
-                if (k != null && k.StartsWith(prefix))
-                    tabControl.TabPages.RemoveAt(i);
+                if (k == null || !k.StartsWith(prefix))
+                    continue;
+                // Only a page that holds the focus hands it to the tree (see closeAllTabs).
+                if (tabControl.TabPages[i].ContainsFocus)
+                    treeView.Select();
+                tabControl.TabPages.RemoveAt(i);
             }
         }
 

@@ -376,8 +376,9 @@ namespace IxsaNor.ModbusGateway
                 if (prefix != null && (k == null || !k.StartsWith(prefix)))
                     continue;
                 // Mono moves the focus out of a removed page through a stale tab index and
-                // throws, so the tree takes the focus first.
-                treeView.Select();
+                // throws, so the tree takes the focus first from a page that holds it.
+                if (tabControl.TabPages[i].ContainsFocus)
+                    treeView.Select();
                 tabControl.TabPages.RemoveAt(i);
             }
         }
