@@ -283,7 +283,15 @@ namespace GatewayTools.Tests
                 string kept = _devices[0].Config;
                 Assert.Equal(ConfigIO.SaveToString(Ui.Get<GatewayConfig>(f, "_config")), kept);
 
-                Ui.Click(f, "btnNew", "新建配置");
+                // The device list stays the active control while another window has the focus (#20).
+                open<ListView>(f, "devices").Select();
+                using (Form other = new Form())
+                {
+                    other.Show();
+                    other.Activate();
+                    Assert.True(Ui.WaitFor(() => other.Focused));
+                    Ui.Click(f, "btnNew", "新建配置");
+                }
                 Assert.Equal("本机从站  地址1", node(f, "tcp:slave").Text);
                 Ui.Click(f, "btnReadConfig", "配置读取成功");
                 Assert.Equal(kept, ConfigIO.SaveToString(Ui.Get<GatewayConfig>(f, "_config")));

@@ -915,8 +915,9 @@ namespace IxsaNor.BACnetMqttGateway
                 string k = tabControl.TabPages[i].Tag as string;
                 if (k == null || !k.StartsWith(prefix))
                     continue;
-                // Only a page that holds the focus hands it to the tree (see closeAllTabs).
-                if (tabControl.TabPages[i].ContainsFocus)
+                // Only a page that holds the split container's active control, focused or not,
+                // hands the focus to the tree (see closeAllTabs).
+                if (tabControl.TabPages[i].Contains(splitContainer.ActiveControl))
                     treeView.Select();
                 tabControl.TabPages.RemoveAt(i);
             }

@@ -375,9 +375,10 @@ namespace IxsaNor.ModbusGateway
                 string k = tabControl.TabPages[i].Tag as string;
                 if (prefix != null && (k == null || !k.StartsWith(prefix)))
                     continue;
-                // Mono moves the focus out of a removed page through a stale tab index and
-                // throws, so the tree takes the focus first from a page that holds it.
-                if (tabControl.TabPages[i].ContainsFocus)
+                // Mono moves the focus out of a removed page that holds the split container's
+                // active control (focused or not) through a stale tab index and throws, so the
+                // tree takes the focus first from such a page.
+                if (tabControl.TabPages[i].Contains(splitContainer.ActiveControl))
                     treeView.Select();
                 tabControl.TabPages.RemoveAt(i);
             }
