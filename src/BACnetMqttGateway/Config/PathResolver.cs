@@ -76,7 +76,7 @@ namespace IxsaNor.BACnetMqttGateway.Config
                                     // Serial master slaves use the port as fallback prefix, so an
                                     // unnamed slave 1 on COM1 yields paths like
                                     // "modbus.COM1:1.AI0".
-                                    CollectChannel(list, SlaveChannelName(m, s, port.Port), s.Registers,
+                                    CollectChannel(list, SlaveChannelName(m, s, port.Port), s != null ? s.Registers : null,
                                         "串口主站 " + port.Port + " 从站", cfg);
                                 }
                             }
@@ -98,7 +98,7 @@ namespace IxsaNor.BACnetMqttGateway.Config
                             if (m == null || m.Slaves == null) continue;
                             foreach (ExternalSlaveConfig s in m.Slaves)
                             {
-                                CollectChannel(list, SlaveChannelName(m, s, "tcp"), s.Registers, "TCP主站 从站", cfg);
+                                CollectChannel(list, SlaveChannelName(m, s, "tcp"), s != null ? s.Registers : null, "TCP主站 从站", cfg);
                             }
                         }
                     }
