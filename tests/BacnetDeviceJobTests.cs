@@ -37,7 +37,9 @@ namespace GatewayTools.Tests
         [Fact]
         public void AConfigWrittenIsReadBackEqual()
         {
-            string file = temp(".json", @"{ ""virtual"": [ { ""name"": ""v1"", ""type"": ""float32"", ""formula"": ""1"" } ] }");
+            // Enough points that the device sends the config back in more than 40 packets.
+            string points = string.Join(",", Enumerable.Range(1, 1000).Select(i => "{ \"name\": \"v" + i + "\", \"type\": \"float32\", \"formula\": \"1\" }"));
+            string file = temp(".json", "{ \"virtual\": [ " + points + " ] }");
             withWindow((f, dialogs) =>
             {
                 dialogs.File = file;

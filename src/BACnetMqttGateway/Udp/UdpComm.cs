@@ -309,9 +309,8 @@ namespace IxsaNor.BACnetMqttGateway.Udp
                 // 首包发送；每次等待约500ms，40次仍未收齐则判失败退出
                 send(socket, request, request.Length);
                 int attempt = 0;
-                // At most 40 receive waits of about 500 ms, so roughly 20 seconds in total. Data
-                // packets also count toward the 40, so a long config can run out of attempts
-                // before it finishes.
+                // At most 40 receive waits of about 500 ms that bring no new data. Data packets
+                // that extend the received data do not count toward the 40.
                 while (attempt < 40 && !done)
                 {
                     attempt++;
@@ -356,8 +355,8 @@ namespace IxsaNor.BACnetMqttGateway.Udp
                         Array.Copy(buf, 19, buffer, offset, chunkLen);
                         expectTotal = total;
                         received = total;
-                        // maxEnd is only used for reporting progress.
-                        if (offset + chunkLen > maxEnd) maxEnd = offset + chunkLen;
+                        // maxEnd is used for reporting progress and for keeping the attempt budget.
+                        if (offset + chunkLen > maxEnd) { maxEnd = offset + chunkLen; attempt--; }
                     }
                     else if (subType == 0x02)
                     {

@@ -304,7 +304,7 @@ namespace IxsaNor.ModbusGateway.Udp
         {
             // The device sends the config in segments, in any order, followed by an MD5 record.
             // The loop ends on a matching MD5, on an empty-config marker, or after 40 receive
-            // attempts of 500 ms each, about 20 seconds at most.
+            // attempts of 500 ms each that bring no new data.
             _mutex.WaitOne();
             Socket socket = null;
             try
@@ -368,9 +368,13 @@ namespace IxsaNor.ModbusGateway.Udp
                         expectLen = pktLen;
                         sendMax = pktLen;
                         // filled tracks the highest end offset seen, not the bytes actually
-                        // received. Holes left by lost segments show up only through the MD5.
+                        // received. Holes left by lost segments show up only through the MD5. A
+                        // segment that extends it does not count as an attempt.
                         if (offset + count > filled)
+                        {
                             filled = offset + count;
+                            attempts--;
+                        }
                     }
                     else if (bt[8] == 0x02)
                     {
