@@ -84,10 +84,11 @@ namespace IxsaNor.BACnetMqttGateway.UserControls
         {
             _tagLists.Clear();
             // A slave with no register set gets an empty one so that all four tabs are still
-            // built. This object is not assigned back to the slave.
+            // built. This object is assigned back to the slave so that added tags are kept.
             if (registers == null)
             {
                 registers = new RegisterSetConfig();
+                _slave.Registers = registers;
             }
             addTagList(tabPageCoils, registers.Coils, "coils", config);
             addTagList(tabPageDiscrete, registers.DiscreteInputs, "discrete_inputs", config);

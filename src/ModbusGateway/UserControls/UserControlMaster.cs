@@ -29,6 +29,7 @@ namespace IxsaNor.ModbusGateway.UserControls
             _isTcp = isTcp;
 
             textBoxSlaveId.Text = master.SlaveId.ToString();
+            comboBoxByteOrder.SelectedIndex = -1;
             if (!string.IsNullOrEmpty(master.RegisterByteOrder))
                 comboBoxByteOrder.Text = master.RegisterByteOrder;
             // Byte order is a drop-down list, so a stored value not among its items leaves the
