@@ -1005,7 +1005,7 @@ namespace IxsaNor.BACnetMqttGateway.UserControls
         // 序号列显示行号
         private void dataGridViewObjects_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            if (e.RowIndex < 0)
+            if (e.RowIndex < 0 || e.ColumnIndex < 0)
             {
                 return;
             }

@@ -449,7 +449,7 @@ namespace IxsaNor.BACnetMqttGateway.UserControls
 
         private void dataGridViewPoints_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            if (e.RowIndex < 0 || dataGridViewPoints.Columns[e.ColumnIndex].Name != "colIndex")
+            if (e.RowIndex < 0 || e.ColumnIndex < 0 || dataGridViewPoints.Columns[e.ColumnIndex].Name != "colIndex")
             {
                 return;
             }

@@ -560,7 +560,7 @@ namespace IxsaNor.BACnetMqttGateway.UserControls
         /// <summary>序号列按行号显示（删除/增减行时自动重编，不写入配置）。</summary>
         private void dataGridViewTags_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            if (e.RowIndex < 0) return;
+            if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
             if (dataGridViewTags.Columns[e.ColumnIndex].Name != "colIndex") return;
             // The number comes only from the row position, so it renumbers itself after sorting or
             // deletion and is never saved.

@@ -312,7 +312,7 @@ namespace IxsaNor.BACnetMqttGateway.UserControls
 
         private void dataGridViewPoints_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            if (e.RowIndex < 0) return;
+            if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
             if (dataGridViewPoints.Columns[e.ColumnIndex].Name != "colIndex") return;
             // The sequence number is computed from the row position at display time and is not
             // stored, so it stays correct after deletions.
