@@ -586,18 +586,18 @@ namespace IxsaNor.IEC103_Modbus.Udp
 
             DeviceConfig config = (DeviceConfig)p.o;
 
-            fullMac(config.mac);
-
-            byte[] sendMac = MacAddressStringToByteArray(config.mac);
-
-            sendBuffer[21] = Convert.ToByte(SUB_COMMAND.GETDATACONFIG);
-            sendCount = 22;
-
-            // Clearing the buffer keeps data from an earlier read out of this one.
-            Array.Clear(readConfigBuffer, 0, readConfigBuffer.Length);
-
             try
             {
+                fullMac(config.mac);
+
+                byte[] sendMac = MacAddressStringToByteArray(config.mac);
+
+                sendBuffer[21] = Convert.ToByte(SUB_COMMAND.GETDATACONFIG);
+                sendCount = 22;
+
+                // Clearing the buffer keeps data from an earlier read out of this one.
+                Array.Clear(readConfigBuffer, 0, readConfigBuffer.Length);
+
                 // Sent only once. Lost chunks are not requested again, so a lost chunk shows up as
                 // an MD5 mismatch or a timeout.
                 send();
@@ -679,11 +679,11 @@ namespace IxsaNor.IEC103_Modbus.Udp
 
             DeviceConfig config = (DeviceConfig)p.o;
 
-            fullMac(config.mac);
-
-            byte[] sendMac = MacAddressStringToByteArray(config.mac);
             try
             {
+                fullMac(config.mac);
+
+                byte[] sendMac = MacAddressStringToByteArray(config.mac);
                 emptyCache();
                 byte[] data = System.Text.Encoding.UTF8.GetBytes(config.config);
 
@@ -805,17 +805,17 @@ namespace IxsaNor.IEC103_Modbus.Udp
 
             DeviceConfig config = (DeviceConfig)p.o;
 
-            fullMac(config.mac);
-
-            byte[] sendMac = MacAddressStringToByteArray(config.mac);
-
-            sendBuffer[21] = Convert.ToByte(SUB_COMMAND.GETIP);
-            sendCount = 22;
-
-            emptyCache();
-
             try
             {
+                fullMac(config.mac);
+
+                byte[] sendMac = MacAddressStringToByteArray(config.mac);
+
+                sendBuffer[21] = Convert.ToByte(SUB_COMMAND.GETIP);
+                sendCount = 22;
+
+                emptyCache();
+
                 int index = 0;
                 byte[] recv;
                 int resule;
@@ -880,26 +880,26 @@ namespace IxsaNor.IEC103_Modbus.Udp
 
             DeviceConfig config = (DeviceConfig)p.o;
 
-            fullMac(config.mac);
-
-            byte[] sendMac = MacAddressStringToByteArray(config.mac);
-
-            sendBuffer[21] = Convert.ToByte(SUB_COMMAND.SETIP);
-            byte[] temp = System.Text.Encoding.UTF8.GetBytes(config.config);
-
-            // Byte 22 = 0 marks a single-frame payload: a 16-bit length, then the UTF-8 IP
-            // settings text from byte 25.
-            sendBuffer[22] = 0;
-            sendBuffer[23] = Convert.ToByte(temp.Length & 0x0ff);
-            sendBuffer[24] = Convert.ToByte((temp.Length >> 8) & 0x0ff);
-
-            Buffer.BlockCopy(temp, 0, sendBuffer, 25, temp.Length);
-            sendCount = 25 + temp.Length;
-
-            emptyCache();
-
             try
             {
+                fullMac(config.mac);
+
+                byte[] sendMac = MacAddressStringToByteArray(config.mac);
+
+                sendBuffer[21] = Convert.ToByte(SUB_COMMAND.SETIP);
+                byte[] temp = System.Text.Encoding.UTF8.GetBytes(config.config);
+
+                // Byte 22 = 0 marks a single-frame payload: a 16-bit length, then the UTF-8 IP
+                // settings text from byte 25.
+                sendBuffer[22] = 0;
+                sendBuffer[23] = Convert.ToByte(temp.Length & 0x0ff);
+                sendBuffer[24] = Convert.ToByte((temp.Length >> 8) & 0x0ff);
+
+                Buffer.BlockCopy(temp, 0, sendBuffer, 25, temp.Length);
+                sendCount = 25 + temp.Length;
+
+                emptyCache();
+
                 int index = 0;
                 byte[] recv;
                 int resule;
@@ -919,10 +919,9 @@ namespace IxsaNor.IEC103_Modbus.Udp
                     }
                     index = 0;
                     resule = parseReslut(recv, sendMac);
-                    // Leaves the loop only when the status is 200 or higher. A reply with status 0
-                    // is retried, so the "failure" message below is reached only if the device
-                    // reports a code of 200 or more.
-                    if (resule >= 200)
+                    // Leaves the loop when the status is 0 (failure) or 200 or higher. Other
+                    // replies are retried.
+                    if (resule == 0 || resule >= 200)
                     {
                         break;
                     }
@@ -976,16 +975,16 @@ namespace IxsaNor.IEC103_Modbus.Udp
             sendBuffer[12] = 0;
             sendBuffer[13] = 1;
 
-            fullMac(config.mac);
-
-            byte[] sendMac = MacAddressStringToByteArray(config.mac);
-
-            sendCount = 21;
-
-            emptyCache();
-
             try
             {
+                fullMac(config.mac);
+
+                byte[] sendMac = MacAddressStringToByteArray(config.mac);
+
+                sendCount = 21;
+
+                emptyCache();
+
                 int index = 0;
                 while (true)
                 {
@@ -1056,16 +1055,16 @@ namespace IxsaNor.IEC103_Modbus.Udp
             sendBuffer[14] = Convert.ToByte(COMMAND_.FW_UPDATE);
             sendBuffer[12] = 0x01;
             sendBuffer[13] = 0x0C;
-            fullMac(config.mac);
-
-            byte[] sendMac = MacAddressStringToByteArray(config.mac);
-
-            sendCount = 21;
-
-            emptyCache();
-
             try
             {
+                fullMac(config.mac);
+
+                byte[] sendMac = MacAddressStringToByteArray(config.mac);
+
+                sendCount = 21;
+
+                emptyCache();
+
                 int index = 0;
 
                 FileStream fs = new FileStream(config.config, FileMode.Open, FileAccess.Read);
@@ -1117,9 +1116,8 @@ namespace IxsaNor.IEC103_Modbus.Udp
                                 continue;
                             }
                             Console.WriteLine("执行失败，超时");
-                            // A timed-out packet is not fatal. The loop moves on to the next
-                            // packet, so the device can end up with a gap.
-                            break;
+                            // A timed-out packet ends the update, so no later packet is sent.
+                            return;
                         }
                         if (recv.Length < 7)
                         {
@@ -1171,7 +1169,7 @@ namespace IxsaNor.IEC103_Modbus.Udp
         /// <summary>
         /// Accepts 12 hex digits with optional ':' or '-' separators. A wrong length throws
         /// ArgumentException, and a non-hex pair throws from Convert.ToByte. In the worker threads
-        /// this happens before the try, so the mutex is never released.
+        /// this happens inside the try, so the mutex is still released.
         /// </summary>
         public static byte[] MacAddressStringToByteArray(string macAddress)
         {
