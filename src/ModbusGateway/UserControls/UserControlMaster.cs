@@ -32,6 +32,8 @@ namespace IxsaNor.ModbusGateway.UserControls
             comboBoxByteOrder.SelectedIndex = -1;
             if (!string.IsNullOrEmpty(master.RegisterByteOrder))
                 comboBoxByteOrder.Text = master.RegisterByteOrder;
+            else
+                comboBoxByteOrder.SelectedIndex = -1;
             // Byte order is a drop-down list, so a stored value not among its items leaves the
             // selection at -1; fall back to the first item.
             if (comboBoxByteOrder.SelectedIndex < 0)
