@@ -90,6 +90,7 @@ namespace IxsaNor.ModbusGateway.UserControls
             if (slave.Registers == null) slave.Registers = new RegisterSetConfig();
             if (slave.FunctionSwap == null) slave.FunctionSwap = new FunctionSwapConfig();
             textBoxSlaveAddress.Text = slave.SlaveAddress.ToString();
+            comboBoxByteOrder.SelectedIndex = -1;
             if (!string.IsNullOrEmpty(slave.RegisterByteOrder)) comboBoxByteOrder.Text = slave.RegisterByteOrder;
             // A stored byte order that is not in the list leaves no selection, so it falls back to
             // index 0.
