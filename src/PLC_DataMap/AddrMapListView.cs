@@ -380,25 +380,30 @@ namespace IxsaNor.PLC_DataMap
             }
             // The KeyPress filter admits only digits and control keys, but pasted text still
             // reaches this conversion.
-            int addrLen = Convert.ToInt32(textBox.Text);
-            textBox = addrOffsetList.MyControl as TextBox;
-            // A length of 0 gives no range, since the end would fall before the start.
-            if (textBox.Text.Equals("") || addrLen == 0)
+            int addrLen;
+            if (!int.TryParse(textBox.Text, out addrLen))
             {
                 modbusAddrRange.Text = plcAddrRange.Text = "";
                 return;
             }
-            int addrOffset = Convert.ToInt32(textBox.Text);
+            textBox = addrOffsetList.MyControl as TextBox;
+            // A length of 0 gives no range, since the end would fall before the start.
+            int addrOffset;
+            if (textBox.Text.Equals("") || addrLen == 0 || !int.TryParse(textBox.Text, out addrOffset))
+            {
+                modbusAddrRange.Text = plcAddrRange.Text = "";
+                return;
+            }
             // Shows an inclusive range: offset 10 with length 4 gives "[10~13]".
             plcAddrRange.Text = string.Format("{0}[{1}~{2}]", comboBox.Text, addrOffset, addrOffset + addrLen - 1);
 
             textBox = modbusAddrOffsetList.MyControl as TextBox;
-            if (textBox.Text.Equals(""))
+            int modbusAddrOffset;
+            if (textBox.Text.Equals("") || !int.TryParse(textBox.Text, out modbusAddrOffset))
             {
                 modbusAddrRange.Text = "";
                 return;
             }
-            int modbusAddrOffset = Convert.ToInt32(textBox.Text);
             string selectedName = comboBox.Text;
             comboBox = modbusRegNameList.MyControl as ComboBox;
             if (comboBox.Text.Equals(""))

@@ -242,14 +242,14 @@ namespace IxsaNor.PLC_DataMap
             {
                 dataLen = 1;
             }
-            if (t2.Text.Equals(""))
+            // The length box holds only what textBox_KeyPress lets through, but pasted text that
+            // is not an integer counts as missing too.
+            int len;
+            if (t2.Text.Equals("") || !int.TryParse(t2.Text, out len))
             {
                 modbus_rangeControl.Text = plc_rangeControl.Text = "";
                 return;
             }
-            // The length box holds only what textBox_KeyPress lets through. Convert.ToInt32 throws
-            // on anything that is not an integer.
-            int len = Convert.ToInt32(t2.Text);
             // For example, int32 with length 3 gives 12 bytes.
             dataLen = dataLen * len;
             plc_rangeControl.Text = dataLen.ToString();
@@ -257,12 +257,12 @@ namespace IxsaNor.PLC_DataMap
 
 
             t2 = modbus_offsetControl.MyControl as TextBox;
-            if (t2.Text.Equals(""))
+            int modbusOffset;
+            if (t2.Text.Equals("") || !int.TryParse(t2.Text, out modbusOffset))
             {
                 modbus_rangeControl.Text = "";
                 return;
             }
-            int modbusOffset = Convert.ToInt32(t2.Text);
             String modbusAddrType = c1.Text;
 
             //modbus地址

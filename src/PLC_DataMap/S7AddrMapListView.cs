@@ -214,20 +214,21 @@ namespace IxsaNor.PLC_DataMap
             PLCAddress.AddrInfo addrInfo = this.getAddrInfo(cob.Text);
 
             tb = plcLength.MyControl as TextBox;
-            if (tb.Text.Equals(""))
+            // Pasted text that is not a number counts as missing too.
+            int len;
+            if (tb.Text.Equals("") || !int.TryParse(tb.Text, out len))
             {
                 mobbusRange.Text = plcRange.Text = "";
                 return;
             }
-            int len = Convert.ToInt32(tb.Text);
             tb = plcOffset.MyControl as TextBox;
             // A length of zero counts as missing, since the range end would fall before its start.
-            if (tb.Text.Equals("")|| len == 0)
+            int offset;
+            if (tb.Text.Equals("")|| len == 0 || !int.TryParse(tb.Text, out offset))
             {
                 mobbusRange.Text = plcRange.Text = "";
                 return;
             }
-            int offset = Convert.ToInt32(tb.Text);
             tb = plcDB.MyControl as TextBox;
             // A DB area also needs a DB number; without one only the PLC range is cleared and the
             // Modbus range keeps its old text.
@@ -249,12 +250,12 @@ namespace IxsaNor.PLC_DataMap
 
 
             tb = modbusOffset.MyControl as TextBox;
-            if (tb.Text.Equals(""))
+            int mOffset;
+            if (tb.Text.Equals("") || !int.TryParse(tb.Text, out mOffset))
             {
                 mobbusRange.Text = "";
                 return;
             }
-            int mOffset = Convert.ToInt32(tb.Text);
 
             // The PLC area name is kept because the data type used for the Modbus register count
             // comes from it, not from the Modbus area.
