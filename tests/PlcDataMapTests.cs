@@ -68,7 +68,7 @@ namespace GatewayTools.Tests
         static void assertS7(MainForm form)
         {
             Assert.Equal(new[] { "DB[1][0~9]", "I[0~7]" }, column(form, 5));
-            Assert.Equal(new[] { "40000~40004", "1000100~1000107" }, column(form, 8));
+            Assert.Equal(new[] { "40000~40004", "10100~10107" }, column(form, 8));
             JObject config = parameter(form).getConfig();
             Assert.Equal("S7", (string)config["protocol"]);
             Assert.Equal(new[] { 4, 107 }, config["datas"].Select(d => (int)d["modbusEndAddress"]));
@@ -104,6 +104,22 @@ namespace GatewayTools.Tests
                 assertS7(form);
                 writeSwitchAndReadBack(form);
                 assertS7(form);
+                form.Close();
+            });
+        }
+
+        /// <summary>MC-3E: a five-digit Modbus address widens the range by one digit; pasted text that is no
+        /// number clears the row's ranges.</summary>
+        [Fact]
+        public void McChannelRowGivesItsRangesAndPastedTextClearsThem()
+        {
+            Ui.Run(() =>
+            {
+                MainForm form = open("Mitsubishi", "MC-3E");
+                fill(form, 0, "D", "0", "10", "Holding Register", "12345");
+                Assert.Equal(new[] { "412345~412354" }, column(form, 7));
+                cell(rows(form).Items[0], 3).Text = "1a";
+                Assert.Equal(new[] { "" }, column(form, 4));
                 form.Close();
             });
         }

@@ -415,18 +415,18 @@ namespace IxsaNor.PLC_DataMap
             int modbus_area = PLCAddress.modbusRegisterNameToIndex(comboBox.Text);
             
             int decimalWidth = 5;
-            // An address of one or two characters uses a fixed 10000 multiplier and 5-digit
+            // An address of up to four characters uses a fixed 10000 multiplier and 5-digit
             // output; area index 4 with offset 12 and length 10 of a BOOL/INT area shows
             // "40012~40021".
-            if (textBox.Text.Length < 3)
+            if (textBox.Text.Length < 5)
                 modbus_area *= 10000;
             else
             {
-                // Widens the prefix with the typed Modbus address: "1234" (4 chars) with area
-                // index 3 gives 3 * 10^7 = 30000000 and 7-digit output, so the area digit stays to
+                // Widens the prefix with the typed Modbus address: "12345" (5 chars) with area
+                // index 3 gives 3 * 10^5 = 300000 and 6-digit output, so the area digit stays to
                 // the left of the offset.
-                modbus_area *= (int)Math.Pow(10, textBox.Text.Length + 3);
-                decimalWidth = textBox.Text.Length + 3;
+                modbus_area *= (int)Math.Pow(10, textBox.Text.Length);
+                decimalWidth = textBox.Text.Length + 1;
             }
             string format = "{0:D"+ decimalWidth + "}~{1:D"+ decimalWidth + "}";
             // The end address depends on the PLC area's data type: BOOL/INT (0, 2) take one

@@ -277,17 +277,17 @@ namespace IxsaNor.PLC_DataMap
             int modbusRegisterType = PLCAddress.modbusRegisterNameToIndex(c1.Text);
             int modbusRegisterIndex = modbusRegisterType;
             int rp = 5;
-            // The area number becomes the leading digit of a displayed address. Offsets of up to 2
+            // The area number becomes the leading digit of a displayed address. Offsets of up to 4
             // digits use a 5-digit form; for example, area 4 with offset 12 becomes 40012. Longer
-            // offsets push the area digit to a higher power of 10 and widen the padding to match.
-            if (t2.Text.Length < 3)
+            // offsets push the area digit to the next power of 10 and widen the padding to match.
+            if (t2.Text.Length < 5)
             {
                 modbusRegisterType *= 10000;
             }
             else
             {
-                modbusRegisterType *= (int)Math.Pow(10, t2.Text.Length + 3);
-                rp = t2.Text.Length + 3;
+                modbusRegisterType *= (int)Math.Pow(10, t2.Text.Length);
+                rp = t2.Text.Length + 1;
             }
 
             // D-format pads each end of the range with zeros to at least rp digits.

@@ -271,19 +271,18 @@ namespace IxsaNor.PLC_DataMap
             int start = PLCAddress.modbusRegisterNameToIndex(cob.Text);
             int eStart;
             int fillstart;
-            // The register type index is used as a leading digit. Offsets of up to two characters
+            // The register type index is used as a leading digit. Offsets of up to four characters
             // give a five-digit address: index 4 and offset 20 give 40020. Longer offsets shift
-            // the prefix to three places beyond their length, so offset 1234 gives 41234 padded to
-            // seven digits, 0041234, with the prefix 40000000 added, i.e. 40001234.
-            if (tb.Text.Length < 3)
+            // the prefix to one place beyond their length, so offset 12345 gives 412345.
+            if (tb.Text.Length < 5)
             {
                 fillstart = 5;
                 start *= 10000;
             }
             else
             {
-                fillstart = tb.Text.Length + 3;
-                start *= (int)Math.Pow(10, tb.Text.Length + 3);
+                fillstart = tb.Text.Length + 1;
+                start *= (int)Math.Pow(10, tb.Text.Length);
             }
             // Both ends use the same zero-padded width, fillstart digits.
             string fullstart = "{0:D" + fillstart + "}~{1:D" + fillstart + "}";
