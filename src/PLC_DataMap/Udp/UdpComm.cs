@@ -500,8 +500,8 @@ namespace IxsaNor.PLC_DataMap.Udp
                         {
                             return -1;
                         }
-                        // A status reply returns the device's byte as is. setIPConfig stops only
-                        // once it is 0xC8 or higher.
+                        // A status reply returns the device's byte as is. setIPConfig stops on
+                        // any such status.
                         return buffer[8];
                     }
                     
@@ -570,22 +570,22 @@ namespace IxsaNor.PLC_DataMap.Udp
         private void getDevConfig(object obj)
         {
             _mutex.WaitOne();
-            var para = (Parameter)obj;
-            sendBuffer[0x0E] = Convert.ToByte(COMMAND_._GET_CFG);
-            sendBuffer[0x0C] = 0x00;
-            sendBuffer[0x0D] = 0x01;
-            var config = (DeviceConfig)para.o;
-            fullMac(config.mac);
-            byte[] mac = MacAddressStringToByteArray(config.mac);
-            // This frame is sent once. Chunks then arrive without further requests, up to five 200
-            // ms silences in a row.
-            sendBuffer[0x15] = Convert.ToByte(SUB_COMMAND.GETDATACONFIG);//数据转换配置  3:json数据   
-            sendCount = 0x16;
-            // Clearing the buffer stops leftovers from an earlier read from filling gaps in this
-            // one.
-            Array.Clear(readConfigBuffer, 0, readConfigBuffer.Length);//清空配置缓冲
             try
             {
+                var para = (Parameter)obj;
+                sendBuffer[0x0E] = Convert.ToByte(COMMAND_._GET_CFG);
+                sendBuffer[0x0C] = 0x00;
+                sendBuffer[0x0D] = 0x01;
+                var config = (DeviceConfig)para.o;
+                fullMac(config.mac);
+                byte[] mac = MacAddressStringToByteArray(config.mac);
+                // This frame is sent once. Chunks then arrive without further requests, up to five 200
+                // ms silences in a row.
+                sendBuffer[0x15] = Convert.ToByte(SUB_COMMAND.GETDATACONFIG);//数据转换配置  3:json数据   
+                sendCount = 0x16;
+                // Clearing the buffer stops leftovers from an earlier read from filling gaps in this
+                // one.
+                Array.Clear(readConfigBuffer, 0, readConfigBuffer.Length);//清空配置缓冲
                 send();
                 int num = 0;
                 byte[] buffer;
@@ -651,16 +651,16 @@ namespace IxsaNor.PLC_DataMap.Udp
         {
             int num = 0;
             _mutex.WaitOne();
-            var para = (Parameter)obj;
-            sendBuffer[0x0E] = Convert.ToByte(COMMAND_._SET_CFG);
-            sendBuffer[0x0C] = 0x00;
-            sendBuffer[0x0D] = 0x01;
-            sendCount = 0x0F;
-            var config = (DeviceConfig)para.o;
-            fullMac(config.mac);
-            byte[] mac = MacAddressStringToByteArray(config.mac);
             try
             {
+                var para = (Parameter)obj;
+                sendBuffer[0x0E] = Convert.ToByte(COMMAND_._SET_CFG);
+                sendBuffer[0x0C] = 0x00;
+                sendBuffer[0x0D] = 0x01;
+                sendCount = 0x0F;
+                var config = (DeviceConfig)para.o;
+                fullMac(config.mac);
+                byte[] mac = MacAddressStringToByteArray(config.mac);
                 emptyCache();
                 // Data frame layout: 0x16 stage (1 = data), 0x17-0x1A total length, 0x1B-0x1E
                 // offset, 0x1F-0x20 chunk length, data from 0x21. Chunks are at most 512 bytes.
@@ -786,25 +786,25 @@ namespace IxsaNor.PLC_DataMap.Udp
         private void getIPConfig(object obj)
         {
             _mutex.WaitOne();
-            var para = (Parameter)obj;
-            sendBuffer[0x0E] = Convert.ToByte(COMMAND_._GET_CFG);
-            sendBuffer[0x0C] = 0x00;
-            sendBuffer[0x0D] = 0x01;
-            var config = (DeviceConfig)para.o;
-            fullMac(config.mac);
-            byte[] mac = MacAddressStringToByteArray(config.mac);
-            sendBuffer[0x15] = Convert.ToByte(SUB_COMMAND.GETIP);
-            // config.config is sent as the request body, with a 2-byte little-endian length, so it
-            // must fit in 65535 bytes.
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(config.config);
-            sendBuffer[0x16] = 0;
-            sendBuffer[0x17] = (byte)((buffer.Length) & 0xFF);
-            sendBuffer[0x18] = (byte)((buffer.Length>>8) & 0xFF);
-            Buffer.BlockCopy(buffer, 0x00, sendBuffer, 0x19, buffer.Length);
-            sendCount = 0x19 + buffer.Length;
-            emptyCache();
             try
             {
+                var para = (Parameter)obj;
+                sendBuffer[0x0E] = Convert.ToByte(COMMAND_._GET_CFG);
+                sendBuffer[0x0C] = 0x00;
+                sendBuffer[0x0D] = 0x01;
+                var config = (DeviceConfig)para.o;
+                fullMac(config.mac);
+                byte[] mac = MacAddressStringToByteArray(config.mac);
+                sendBuffer[0x15] = Convert.ToByte(SUB_COMMAND.GETIP);
+                // config.config is sent as the request body, with a 2-byte little-endian length, so it
+                // must fit in 65535 bytes.
+                byte[] buffer = System.Text.Encoding.UTF8.GetBytes(config.config);
+                sendBuffer[0x16] = 0;
+                sendBuffer[0x17] = (byte)((buffer.Length) & 0xFF);
+                sendBuffer[0x18] = (byte)((buffer.Length>>8) & 0xFF);
+                Buffer.BlockCopy(buffer, 0x00, sendBuffer, 0x19, buffer.Length);
+                sendCount = 0x19 + buffer.Length;
+                emptyCache();
                 int num = 0;
                 byte[] receiveBuff;
                 int ret;
@@ -862,24 +862,24 @@ namespace IxsaNor.PLC_DataMap.Udp
         private void setIPConfig(object obj)
         {
             _mutex.WaitOne();
-            var para = (Parameter)obj;
-            sendBuffer[0x0E] = Convert.ToByte(COMMAND_._SET_CFG);
-            sendBuffer[0x0C] = 0x00;
-            sendBuffer[0x0D] = 0x01;
-            var config = (DeviceConfig)para.o;
-            fullMac(config.mac);
-            byte[] mac = MacAddressStringToByteArray(config.mac);
-
-            sendBuffer[0x15] = Convert.ToByte(SUB_COMMAND.SETIP);
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(config.config);
-            sendBuffer[0x16] = 0;
-            sendBuffer[0x17] = (byte)((buffer.Length) & 0xFF);
-            sendBuffer[0x18] = (byte)((buffer.Length >> 8) & 0xFF);
-            Buffer.BlockCopy(buffer, 0x00, sendBuffer, 0x19, buffer.Length);
-            sendCount = 0x19 + buffer.Length;
-            emptyCache();
             try
             {
+                var para = (Parameter)obj;
+                sendBuffer[0x0E] = Convert.ToByte(COMMAND_._SET_CFG);
+                sendBuffer[0x0C] = 0x00;
+                sendBuffer[0x0D] = 0x01;
+                var config = (DeviceConfig)para.o;
+                fullMac(config.mac);
+                byte[] mac = MacAddressStringToByteArray(config.mac);
+
+                sendBuffer[0x15] = Convert.ToByte(SUB_COMMAND.SETIP);
+                byte[] buffer = System.Text.Encoding.UTF8.GetBytes(config.config);
+                sendBuffer[0x16] = 0;
+                sendBuffer[0x17] = (byte)((buffer.Length) & 0xFF);
+                sendBuffer[0x18] = (byte)((buffer.Length >> 8) & 0xFF);
+                Buffer.BlockCopy(buffer, 0x00, sendBuffer, 0x19, buffer.Length);
+                sendCount = 0x19 + buffer.Length;
+                emptyCache();
                 int num = 0;
                 byte[] receiveBuff;
                 int ret;
@@ -902,9 +902,9 @@ namespace IxsaNor.PLC_DataMap.Udp
                     }
                     num = 0;
                     ret = parseReslut(receiveBuff, mac);
-                    // A status below 0xC8 sends the request again. Only five empty timeouts in a
-                    // row end the loop.
-                    if (ret >= 0xC8)// 配置成功
+                    // Any status reply from the device ends the loop. Invalid or unmatched replies
+                    // send the request again.
+                    if (ret >= 0)// 配置成功
                     {
                         break;
                     }
@@ -947,20 +947,20 @@ namespace IxsaNor.PLC_DataMap.Udp
         private void cmdProcess(object obj)
         {
             _mutex.WaitOne();
-            var para = (Parameter)obj;
-            var config = (DeviceConfig)para.o;
-            // config.cmd is expected to be REBOOT_DEVICE or RESTORE_DEFCONFIG. The reply has to
-            // echo that command and the target MAC.
-            sendBuffer[0x0E] = Convert.ToByte(config.cmd);
-            sendBuffer[0x0C] = 0x00;
-            sendBuffer[0x0D] = 0x01;
-            fullMac(config.mac);
-            byte[] mac = MacAddressStringToByteArray(config.mac);
-
-            sendCount = 0x15;
-            emptyCache();
             try
             {
+                var para = (Parameter)obj;
+                var config = (DeviceConfig)para.o;
+                // config.cmd is expected to be REBOOT_DEVICE or RESTORE_DEFCONFIG. The reply has to
+                // echo that command and the target MAC.
+                sendBuffer[0x0E] = Convert.ToByte(config.cmd);
+                sendBuffer[0x0C] = 0x00;
+                sendBuffer[0x0D] = 0x01;
+                fullMac(config.mac);
+                byte[] mac = MacAddressStringToByteArray(config.mac);
+
+                sendCount = 0x15;
+                emptyCache();
                 int num = 0;
                 while (true)
                 {
@@ -1030,18 +1030,18 @@ namespace IxsaNor.PLC_DataMap.Udp
         private void fwUpdate(object obj)
         {
             _mutex.WaitOne();
-            var para = (Parameter)obj;
-            var config = (DeviceConfig)para.o;
-            sendBuffer[0x0E] = Convert.ToByte(COMMAND_.FW_UPDATE);
-            sendBuffer[0x0C] = 0x01;
-            sendBuffer[0x0D] = 0x0c;
-            fullMac(config.mac);
-            byte[] mac = MacAddressStringToByteArray(config.mac);
-
-            sendCount = 0x15;
-            emptyCache();
             try
             {
+                var para = (Parameter)obj;
+                var config = (DeviceConfig)para.o;
+                sendBuffer[0x0E] = Convert.ToByte(COMMAND_.FW_UPDATE);
+                sendBuffer[0x0C] = 0x01;
+                sendBuffer[0x0D] = 0x0c;
+                fullMac(config.mac);
+                byte[] mac = MacAddressStringToByteArray(config.mac);
+
+                sendCount = 0x15;
+                emptyCache();
                 int num = 0;
                 
                 //Load file 
@@ -1098,9 +1098,9 @@ namespace IxsaNor.PLC_DataMap.Udp
                             if (num >= 5)
                             {
                                 Console.WriteLine("执行失败，超时");
-                                // After five timeouts the loop still moves on to the next block,
-                                // so a lost block does not stop the update.
-                                break;
+                                // After five timeouts the update stops, so no later block is
+                                // sent after a lost one.
+                                return;
                             }
                             else
                             { // 继续读取数据
