@@ -610,7 +610,11 @@ namespace IxsaNor.PLC_DataMap
 				if ("AllenBradley".Equals(manufacturer))
 				{
 					json["router"] = tbRock.Text;
-					json["model"] = PLCAddress.eipModels[cbModel.Text];
+					string eipModel;
+					if (PLCAddress.eipModels.TryGetValue(cbModel.Text, out eipModel))
+					{
+						json["model"] = eipModel;
+					}
 				}
 				else if ("Omron".Equals(manufacturer))
 				{
