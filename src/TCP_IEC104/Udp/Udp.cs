@@ -636,27 +636,27 @@ namespace IxsaNor.TCP_IEC104.Udp
         private void getDevConfig(Object obj)
         {
             _mutex.WaitOne();
-            Parameter para = (Parameter)obj;
-
-            // Bytes 15-20 hold the target MAC and byte 21 the sub-command; the device filters
-            // requests by that MAC. Length bytes 12-13 stay at 1 whatever the real payload is.
-            sendBuffer[14] = Convert.ToByte(COMMAND_._GET_CFG);
-
-            sendBuffer[12] = 0x00;
-            sendBuffer[13] = 0x01;
-
-            DeviceConfig config = (DeviceConfig)para.o;
-
-            fullMac(config.mac);
-            byte[] devMac = UdpComm.MacAddressStringToByteArray(config.mac);
-            sendBuffer[21] = Convert.ToByte(SUB_COMMAND.GETDATACONFIG);
-
-            sendCount = 22;
-            // Cleared so that leftover text from an earlier read cannot leak into this result.
-            // readConfigBufferLen is not reset here.
-            Array.Clear(readConfigBuffer, 0, readConfigBuffer.Length);
             try
             {
+                Parameter para = (Parameter)obj;
+
+                // Bytes 15-20 hold the target MAC and byte 21 the sub-command; the device filters
+                // requests by that MAC. Length bytes 12-13 stay at 1 whatever the real payload is.
+                sendBuffer[14] = Convert.ToByte(COMMAND_._GET_CFG);
+
+                sendBuffer[12] = 0x00;
+                sendBuffer[13] = 0x01;
+
+                DeviceConfig config = (DeviceConfig)para.o;
+
+                fullMac(config.mac);
+                byte[] devMac = UdpComm.MacAddressStringToByteArray(config.mac);
+                sendBuffer[21] = Convert.ToByte(SUB_COMMAND.GETDATACONFIG);
+
+                sendCount = 22;
+                // Cleared so that leftover text from an earlier read cannot leak into this result.
+                // readConfigBufferLen is not reset here.
+                Array.Clear(readConfigBuffer, 0, readConfigBuffer.Length);
                 emptyCache();
                 send();     //发送
                 int retry = 0;
@@ -750,13 +750,13 @@ namespace IxsaNor.TCP_IEC104.Udp
 
             DeviceConfig config = (DeviceConfig)para.o;
 
-            fullMac(config.mac);
-            // Throws ArgumentException for a badly formed MAC before the try, so the mutex taken
-            // above is never released.
-            byte[] devMac = UdpComm.MacAddressStringToByteArray(config.mac);
-
             try
             {
+                fullMac(config.mac);
+                // Throws ArgumentException or FormatException for a badly formed MAC. The catch
+                // below logs it and the finally releases the mutex taken above.
+                byte[] devMac = UdpComm.MacAddressStringToByteArray(config.mac);
+
 
 
                 emptyCache();
@@ -930,31 +930,31 @@ namespace IxsaNor.TCP_IEC104.Udp
         {
 
             _mutex.WaitOne();
-            Parameter para = (Parameter)obj;
-
-
-            sendBuffer[14] = Convert.ToByte(COMMAND_._GET_CFG);
-
-            sendBuffer[12] = 0x00;
-            sendBuffer[13] = 0x01;
-
-            DeviceConfig config = (DeviceConfig)para.o;
-
-            fullMac(config.mac);
-            byte[] devMac = UdpComm.MacAddressStringToByteArray(config.mac);
-            sendBuffer[21] = Convert.ToByte(SUB_COMMAND.GETIP);
-            // config.config is sent as the request body, with length bytes 23-24 little-endian and
-            // data from byte 25. A body over 64 KiB would overflow the 2-byte length and the send
-            // buffer.
-            byte[] confBuf = Encoding.UTF8.GetBytes(config.config);
-            sendBuffer[22] = 0x0;
-            sendBuffer[23] = (Byte)(confBuf.Length & 0xff);
-            sendBuffer[24] = (Byte)((confBuf.Length >> 8) & 0xff);
-            Buffer.BlockCopy(confBuf, 0, sendBuffer, 25, confBuf.Length);
-            sendCount = 25 + confBuf.Length;
-            emptyCache();
             try
             {
+                Parameter para = (Parameter)obj;
+
+
+                sendBuffer[14] = Convert.ToByte(COMMAND_._GET_CFG);
+
+                sendBuffer[12] = 0x00;
+                sendBuffer[13] = 0x01;
+
+                DeviceConfig config = (DeviceConfig)para.o;
+
+                fullMac(config.mac);
+                byte[] devMac = UdpComm.MacAddressStringToByteArray(config.mac);
+                sendBuffer[21] = Convert.ToByte(SUB_COMMAND.GETIP);
+                // config.config is sent as the request body, with length bytes 23-24 little-endian and
+                // data from byte 25. A body over 64 KiB would overflow the 2-byte length and the send
+                // buffer.
+                byte[] confBuf = Encoding.UTF8.GetBytes(config.config);
+                sendBuffer[22] = 0x0;
+                sendBuffer[23] = (Byte)(confBuf.Length & 0xff);
+                sendBuffer[24] = (Byte)((confBuf.Length >> 8) & 0xff);
+                Buffer.BlockCopy(confBuf, 0, sendBuffer, 25, confBuf.Length);
+                sendCount = 25 + confBuf.Length;
+                emptyCache();
                 int retry = 0;
                 int rest = 0;
                 while (true)
@@ -1025,31 +1025,31 @@ namespace IxsaNor.TCP_IEC104.Udp
         private void setIPConfig(Object obj)
         {
             _mutex.WaitOne();
-            Parameter para = (Parameter)obj;
-
-            sendBuffer[14] = Convert.ToByte(COMMAND_._SET_CFG);
-
-            sendBuffer[12] = 0x00;
-            sendBuffer[13] = 0x01;
-
-
-            DeviceConfig config = (DeviceConfig)para.o;
-
-            fullMac(config.mac);
-            byte[] devMac = UdpComm.MacAddressStringToByteArray(config.mac);
-            sendBuffer[21] = Convert.ToByte(SUB_COMMAND.SETIP);
-            // Same frame layout as getIPConfig, but with command _SET_CFG and sub-command SETIP.
-            byte[] confBuf = Encoding.UTF8.GetBytes(config.config);
-            sendBuffer[22] = 0x0;
-            sendBuffer[23] = (Byte)(confBuf.Length & 0xff);
-            sendBuffer[24] = (Byte)((confBuf.Length >> 8) & 0xff);
-            Buffer.BlockCopy(confBuf, 0, sendBuffer, 25, confBuf.Length);
-            sendCount = 25 + confBuf.Length;
-
-            emptyCache();
-
             try
             {
+                Parameter para = (Parameter)obj;
+
+                sendBuffer[14] = Convert.ToByte(COMMAND_._SET_CFG);
+
+                sendBuffer[12] = 0x00;
+                sendBuffer[13] = 0x01;
+
+
+                DeviceConfig config = (DeviceConfig)para.o;
+
+                fullMac(config.mac);
+                byte[] devMac = UdpComm.MacAddressStringToByteArray(config.mac);
+                sendBuffer[21] = Convert.ToByte(SUB_COMMAND.SETIP);
+                // Same frame layout as getIPConfig, but with command _SET_CFG and sub-command SETIP.
+                byte[] confBuf = Encoding.UTF8.GetBytes(config.config);
+                sendBuffer[22] = 0x0;
+                sendBuffer[23] = (Byte)(confBuf.Length & 0xff);
+                sendBuffer[24] = (Byte)((confBuf.Length >> 8) & 0xff);
+                Buffer.BlockCopy(confBuf, 0, sendBuffer, 25, confBuf.Length);
+                sendCount = 25 + confBuf.Length;
+
+                emptyCache();
+
                 int retry = 0;
                 int rest = 0;
                 while (true)
@@ -1072,10 +1072,10 @@ namespace IxsaNor.TCP_IEC104.Udp
                     }
                     retry = 0;
                     rest = parseReslut(buffer, devMac);
-                    // Only a result of 200 or more ends the loop. A status byte under 200 from a
-                    // 0x01 reply is resent until five timeouts, so the rest == 0 branch below is
-                    // reached only if the device replies with a value of 200 or more.
-                    if (rest >= 200)
+                    // Any status from the target device (0 or more) ends the loop, so a failure
+                    // status such as 0 is reported. Negative parse results are resent until five
+                    // timeouts.
+                    if (rest >= 0)
                     {
                         break;
                     }
@@ -1125,28 +1125,28 @@ namespace IxsaNor.TCP_IEC104.Udp
         private void cmdProcess(Object obj)
         {
             _mutex.WaitOne();
-            Parameter para = (Parameter)obj;
-
-
-            DeviceConfig config = (DeviceConfig)para.o;
-
-            // Sends the caller's command byte as given (reboot, factory reset and so on) with only
-            // the MAC as payload, 21 bytes in total.
-            sendBuffer[14] = Convert.ToByte(config.cmd);
-
-            sendBuffer[12] = 0x00;
-            sendBuffer[13] = 0x01;
-
-
-            fullMac(config.mac);
-            byte[] devMac = UdpComm.MacAddressStringToByteArray(config.mac);
-
-            sendCount = 21;
-
-            emptyCache();
-
             try
             {
+                Parameter para = (Parameter)obj;
+
+
+                DeviceConfig config = (DeviceConfig)para.o;
+
+                // Sends the caller's command byte as given (reboot, factory reset and so on) with only
+                // the MAC as payload, 21 bytes in total.
+                sendBuffer[14] = Convert.ToByte(config.cmd);
+
+                sendBuffer[12] = 0x00;
+                sendBuffer[13] = 0x01;
+
+
+                fullMac(config.mac);
+                byte[] devMac = UdpComm.MacAddressStringToByteArray(config.mac);
+
+                sendCount = 21;
+
+                emptyCache();
+
 
                 int retry = 0;
                 while (true)
@@ -1221,24 +1221,24 @@ namespace IxsaNor.TCP_IEC104.Udp
         private void fwUpdate(Object obj)
         {
             _mutex.WaitOne();
-            Parameter para = (Parameter)obj;
-            DeviceConfig config = (DeviceConfig)para.o;
-            sendBuffer[14] = Convert.ToByte(COMMAND_.FW_UPDATE);
-
-            sendBuffer[12] = 0x01;
-            // Length field 0x010C = 268 bytes, which covers the 6-byte MAC, 4-byte sequence, one
-            // zero byte, one zero byte and 256 data bytes (6+6+256=268 from index 15). That is
-            // exactly sendCount minus the 15 header bytes.
-            sendBuffer[13] = 0x0C;
-
-            fullMac(config.mac);
-            byte[] devMac = UdpComm.MacAddressStringToByteArray(config.mac);
-
-            sendCount = 21;
-            emptyCache();
-
             try
             {
+                Parameter para = (Parameter)obj;
+                DeviceConfig config = (DeviceConfig)para.o;
+                sendBuffer[14] = Convert.ToByte(COMMAND_.FW_UPDATE);
+
+                sendBuffer[12] = 0x01;
+                // Length field 0x010C = 268 bytes, which covers the 6-byte MAC, 4-byte sequence, one
+                // zero byte, one zero byte and 256 data bytes (6+6+256=268 from index 15). That is
+                // exactly sendCount minus the 15 header bytes.
+                sendBuffer[13] = 0x0C;
+
+                fullMac(config.mac);
+                byte[] devMac = UdpComm.MacAddressStringToByteArray(config.mac);
+
+                sendCount = 21;
+                emptyCache();
+
                 int retry = 0;
                 //读取固件
                 FileStream fs = new FileStream(config.config, FileMode.Open, FileAccess.Read);
@@ -1300,9 +1300,9 @@ namespace IxsaNor.TCP_IEC104.Udp
                             {
                                 Console.WriteLine("执行失败，超时");
 
-                                // After five timeouts the block is given up and the loop moves on
-                                // to the next block. Nothing stops the update on a missing ack.
-                                break;
+                                // After five timeouts the whole update is abandoned, because the
+                                // device did not acknowledge this block.
+                                return;
                             }
                         }
 
