@@ -237,7 +237,9 @@ namespace IxsaNor.TCP_IEC104
 		{
 			JObject parameter = (JObject)json["parameter"];
 			JObject extParam = (JObject)json["extendedParameters"];
-			protocol = (string)json["protocol"];
+			Protocol = (string)json["protocol"];
+			// Mark as initialised first so no empty default page precedes the loaded ones.
+			inited = true;
 			init();
 			
 			if(communicationModel == 0)
