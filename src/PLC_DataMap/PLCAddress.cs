@@ -5,14 +5,12 @@ namespace IxsaNor.PLC_DataMap
 
     public static class PLCAddress
     {
-        // Fields
         public const int communicationModelNet = 0;
         public const int communicationModelCom = 1;
         public static string[] modbusRegister;
         public static List<PLCAddressInfo> plcAddress;
         public static Dictionary<string, string> eipModels;
 
-        // Methods
         static PLCAddress()
         {
             // Index 2 is a blank placeholder so that positions match Modbus register kinds: 0
@@ -20,106 +18,83 @@ namespace IxsaNor.PLC_DataMap
             // arrays store these indices, so reordering or removing entries changes their meaning.
             modbusRegister = new string[] { "Coil Stats", "Input Stats", " ", "Input Register", "Holding Register" };
             plcAddress = new List<PLCAddressInfo>();
-            // The third argument is communicationModelNet (0) or communicationModelCom (1).
-            plcAddress.Add(new PLCAddressInfo("Modbus", "Modbus TCP", 0, new List<AddrInfo>()));
-            plcAddress.Add(new PLCAddressInfo("Modbus", "Modbus RTU", 1, new List<AddrInfo>()));
-            plcAddress.Add(new PLCAddressInfo("Modbus", "Modbus ASCII", 1, new List<AddrInfo>()));
-            List<PLCAddressInfo> list = plcAddress;
-            string manufacturer = "Siemens";
-            string str2 = "S7";
-            int num = 0;
-            List<AddrInfo> list3 = new List<AddrInfo>();
-            list3.Add(new AddrInfo("DB", 1, new int[] { 3, 4 }));
-            list3.Add(new AddrInfo("M", 1, new int[] { 3, 4 }));
-            list3.Add(new AddrInfo("V", 1, new int[] { 3, 4 }));
-            list3.Add(new AddrInfo("I", 0, new int[] { 0, 1 }));
-            list3.Add(new AddrInfo("Q", 0, new int[] { 0, 1 }));
-            list.Add(new PLCAddressInfo(manufacturer, str2, num, list3));
-            List<PLCAddressInfo> list4 = plcAddress;
-            string str3 = "Siemens";
-            string str4 = "PPI";
-            int num2 = 1;
-            List<AddrInfo> list5 = new List<AddrInfo> { new AddrInfo("DB", 1, new int[] { 3, 4 }) };
-            list5.Add(new AddrInfo("M", 1, new int[] { 3, 4 }));
-            list5.Add(new AddrInfo("V", 1, new int[] { 3, 4 }));
-            list5.Add(new AddrInfo("I", 0, new int[] { 0, 1 }));
-            list5.Add(new AddrInfo("Q", 0, new int[] { 0, 1 }));
-            list4.Add(new PLCAddressInfo(str3, str4, num2, list5));
-            List<PLCAddressInfo> list6 = plcAddress;
-            string str5 = "Mitsubishi";
-            string str6 = "MC-1E";
-            int num3 = 0;
-            List<AddrInfo> list7 = new List<AddrInfo>();
-            list7.Add(new AddrInfo("D", 2, new int[] { 3, 4 }));
-            list7.Add(new AddrInfo("D8000+", 2, new int[] { 3, 4 }));
-            list7.Add(new AddrInfo("R", 2, new int[] { 3, 4 }));
-            list7.Add(new AddrInfo("CN", 2, new int[] { 3, 4 }));
-            list7.Add(new AddrInfo("CN200+", 4, new int[] { 3, 4 }));
-            list7.Add(new AddrInfo("TN", 2, new int[] { 3, 4 }));
-            list7.Add(new AddrInfo("X", 0, new int[] { 0, 1 }));
-            list7.Add(new AddrInfo("Y", 0, new int[] { 0, 1 }));
-            list7.Add(new AddrInfo("S", 0, new int[] { 0, 1 }));
-            list7.Add(new AddrInfo("CS", 0, new int[] { 0, 1 }));
-            list7.Add(new AddrInfo("TS", 0, new int[] { 0, 1 }));
-            list7.Add(new AddrInfo("M", 0, new int[] { 0, 1 }));
-            list7.Add(new AddrInfo("M8000+", 0, new int[] { 0, 1 }));
+            plcAddress.Add(new PLCAddressInfo("Modbus", "Modbus TCP", communicationModelNet, new List<AddrInfo>()));
+            plcAddress.Add(new PLCAddressInfo("Modbus", "Modbus RTU", communicationModelCom, new List<AddrInfo>()));
+            plcAddress.Add(new PLCAddressInfo("Modbus", "Modbus ASCII", communicationModelCom, new List<AddrInfo>()));
+            List<AddrInfo> allAddrInfo_S7 = new List<AddrInfo>();
+            allAddrInfo_S7.Add(new AddrInfo("DB", 1, new int[] { 3, 4 }));
+            allAddrInfo_S7.Add(new AddrInfo("M", 1, new int[] { 3, 4 }));
+            allAddrInfo_S7.Add(new AddrInfo("V", 1, new int[] { 3, 4 }));
+            allAddrInfo_S7.Add(new AddrInfo("I", 0, new int[] { 0, 1 }));
+            allAddrInfo_S7.Add(new AddrInfo("Q", 0, new int[] { 0, 1 }));
+            plcAddress.Add(new PLCAddressInfo("Siemens", "S7", communicationModelNet, allAddrInfo_S7));
+            List<AddrInfo> allAddrInfo_PPI = new List<AddrInfo> { new AddrInfo("DB", 1, new int[] { 3, 4 }) };
+            allAddrInfo_PPI.Add(new AddrInfo("M", 1, new int[] { 3, 4 }));
+            allAddrInfo_PPI.Add(new AddrInfo("V", 1, new int[] { 3, 4 }));
+            allAddrInfo_PPI.Add(new AddrInfo("I", 0, new int[] { 0, 1 }));
+            allAddrInfo_PPI.Add(new AddrInfo("Q", 0, new int[] { 0, 1 }));
+            plcAddress.Add(new PLCAddressInfo("Siemens", "PPI", communicationModelCom, allAddrInfo_PPI));
+            List<AddrInfo> allAddrInfo_MC = new List<AddrInfo>();
+            allAddrInfo_MC.Add(new AddrInfo("D", 2, new int[] { 3, 4 }));
+            allAddrInfo_MC.Add(new AddrInfo("D8000+", 2, new int[] { 3, 4 }));
+            allAddrInfo_MC.Add(new AddrInfo("R", 2, new int[] { 3, 4 }));
+            allAddrInfo_MC.Add(new AddrInfo("CN", 2, new int[] { 3, 4 }));
+            allAddrInfo_MC.Add(new AddrInfo("CN200+", 4, new int[] { 3, 4 }));
+            allAddrInfo_MC.Add(new AddrInfo("TN", 2, new int[] { 3, 4 }));
+            allAddrInfo_MC.Add(new AddrInfo("X", 0, new int[] { 0, 1 }));
+            allAddrInfo_MC.Add(new AddrInfo("Y", 0, new int[] { 0, 1 }));
+            allAddrInfo_MC.Add(new AddrInfo("S", 0, new int[] { 0, 1 }));
+            allAddrInfo_MC.Add(new AddrInfo("CS", 0, new int[] { 0, 1 }));
+            allAddrInfo_MC.Add(new AddrInfo("TS", 0, new int[] { 0, 1 }));
+            allAddrInfo_MC.Add(new AddrInfo("M", 0, new int[] { 0, 1 }));
+            allAddrInfo_MC.Add(new AddrInfo("M8000+", 0, new int[] { 0, 1 }));
             // MC-1E and FxSerial share this one list instance, so adding or removing an area here
             // changes both protocols.
-            List<AddrInfo> allAddrInfo_MC = list7;
-            plcAddress.Add(new PLCAddressInfo(str5, str6, num3, allAddrInfo_MC));
-            plcAddress.Add(new PLCAddressInfo("Mitsubishi", "FxSerial", 1, allAddrInfo_MC));
-            List<PLCAddressInfo> list9 = plcAddress;
-            string str7 = "Mitsubishi";
-            string str8 = "MC-3E";
-            int num4 = 0;
-            List<AddrInfo> list10 = new List<AddrInfo>();
-            list10.Add(new AddrInfo("D", 2, new int[] { 3, 4 }));
-            list10.Add(new AddrInfo("R", 2, new int[] { 3, 4 }));
-            list10.Add(new AddrInfo("CN", 2, new int[] { 3, 4 }));
-            list10.Add(new AddrInfo("TN", 2, new int[] { 3, 4 }));
-            list10.Add(new AddrInfo("W", 2, new int[] { 3, 4 }));
-            list10.Add(new AddrInfo("Z", 2, new int[] { 3, 4 }));
-            list10.Add(new AddrInfo("ZR", 2, new int[] { 3, 4 }));
-            list10.Add(new AddrInfo("SN", 2, new int[] { 3, 4 }));
-            list10.Add(new AddrInfo("X", 0, new int[] { 0, 1 }));
-            list10.Add(new AddrInfo("Y", 0, new int[] { 0, 1 }));
-            list10.Add(new AddrInfo("S", 0, new int[] { 0, 1 }));
-            list10.Add(new AddrInfo("SS", 0, new int[] { 0, 1 }));
-            list10.Add(new AddrInfo("SC", 0, new int[] { 0, 1 }));
-            list10.Add(new AddrInfo("CC", 0, new int[] { 0, 1 }));
-            list10.Add(new AddrInfo("CS", 0, new int[] { 0, 1 }));
-            list10.Add(new AddrInfo("TC", 0, new int[] { 0, 1 }));
-            list10.Add(new AddrInfo("TS", 0, new int[] { 0, 1 }));
-            list10.Add(new AddrInfo("M", 0, new int[] { 0, 1 }));
-            list10.Add(new AddrInfo("L", 0, new int[] { 0, 1 }));
-            list10.Add(new AddrInfo("F", 0, new int[] { 0, 1 }));
-            list10.Add(new AddrInfo("V", 0, new int[] { 0, 1 }));
-            list10.Add(new AddrInfo("B", 0, new int[] { 0, 1 }));
-            List<AddrInfo> allAddrInfo_3E = list10;
-            list9.Add(new PLCAddressInfo(str7, str8, num4, allAddrInfo_3E));
+            plcAddress.Add(new PLCAddressInfo("Mitsubishi", "MC-1E", communicationModelNet, allAddrInfo_MC));
+            plcAddress.Add(new PLCAddressInfo("Mitsubishi", "FxSerial", communicationModelCom, allAddrInfo_MC));
+            List<AddrInfo> allAddrInfo_3E = new List<AddrInfo>();
+            allAddrInfo_3E.Add(new AddrInfo("D", 2, new int[] { 3, 4 }));
+            allAddrInfo_3E.Add(new AddrInfo("R", 2, new int[] { 3, 4 }));
+            allAddrInfo_3E.Add(new AddrInfo("CN", 2, new int[] { 3, 4 }));
+            allAddrInfo_3E.Add(new AddrInfo("TN", 2, new int[] { 3, 4 }));
+            allAddrInfo_3E.Add(new AddrInfo("W", 2, new int[] { 3, 4 }));
+            allAddrInfo_3E.Add(new AddrInfo("Z", 2, new int[] { 3, 4 }));
+            allAddrInfo_3E.Add(new AddrInfo("ZR", 2, new int[] { 3, 4 }));
+            allAddrInfo_3E.Add(new AddrInfo("SN", 2, new int[] { 3, 4 }));
+            allAddrInfo_3E.Add(new AddrInfo("X", 0, new int[] { 0, 1 }));
+            allAddrInfo_3E.Add(new AddrInfo("Y", 0, new int[] { 0, 1 }));
+            allAddrInfo_3E.Add(new AddrInfo("S", 0, new int[] { 0, 1 }));
+            allAddrInfo_3E.Add(new AddrInfo("SS", 0, new int[] { 0, 1 }));
+            allAddrInfo_3E.Add(new AddrInfo("SC", 0, new int[] { 0, 1 }));
+            allAddrInfo_3E.Add(new AddrInfo("CC", 0, new int[] { 0, 1 }));
+            allAddrInfo_3E.Add(new AddrInfo("CS", 0, new int[] { 0, 1 }));
+            allAddrInfo_3E.Add(new AddrInfo("TC", 0, new int[] { 0, 1 }));
+            allAddrInfo_3E.Add(new AddrInfo("TS", 0, new int[] { 0, 1 }));
+            allAddrInfo_3E.Add(new AddrInfo("M", 0, new int[] { 0, 1 }));
+            allAddrInfo_3E.Add(new AddrInfo("L", 0, new int[] { 0, 1 }));
+            allAddrInfo_3E.Add(new AddrInfo("F", 0, new int[] { 0, 1 }));
+            allAddrInfo_3E.Add(new AddrInfo("V", 0, new int[] { 0, 1 }));
+            allAddrInfo_3E.Add(new AddrInfo("B", 0, new int[] { 0, 1 }));
+            plcAddress.Add(new PLCAddressInfo("Mitsubishi", "MC-3E", communicationModelNet, allAddrInfo_3E));
             // Three makers use the protocol name "EtherNet/IP", so a lookup must give the
             // manufacturer as well as the protocol. Each offers one "D" area that may map to all
             // four register kinds.
-            plcAddress.Add(new PLCAddressInfo("Mitsubishi", "EtherNet/IP", 0, new List<AddrInfo> { new AddrInfo("D", 1, new int[] { 0, 1, 3, 4 }) }));
-            plcAddress.Add(new PLCAddressInfo("Omron", "EtherNet/IP", 0, new List<AddrInfo> { new AddrInfo("D", 1, new int[] { 0, 1, 3, 4 }) }));
-            plcAddress.Add(new PLCAddressInfo("AllenBradley", "EtherNet/IP", 0, new List<AddrInfo> { new AddrInfo("D", 1, new int[] { 0, 1, 3, 4 }) }));
-            List<PLCAddressInfo> list11 = plcAddress;
-            string str9 = "Omron";
-            string str10 = "Fins";
-            int num5 = 0;
-            List<AddrInfo> list12 = new List<AddrInfo>();
+            plcAddress.Add(new PLCAddressInfo("Mitsubishi", "EtherNet/IP", communicationModelNet, new List<AddrInfo> { new AddrInfo("D", 1, new int[] { 0, 1, 3, 4 }) }));
+            plcAddress.Add(new PLCAddressInfo("Omron", "EtherNet/IP", communicationModelNet, new List<AddrInfo> { new AddrInfo("D", 1, new int[] { 0, 1, 3, 4 }) }));
+            plcAddress.Add(new PLCAddressInfo("AllenBradley", "EtherNet/IP", communicationModelNet, new List<AddrInfo> { new AddrInfo("D", 1, new int[] { 0, 1, 3, 4 }) }));
+            List<AddrInfo> allAddrInfo_Fins = new List<AddrInfo>();
             // Here data type 0 is paired with word registers 3 and 4. When an area is given
             // explicitly, the data type does not decide which Modbus kinds are offered.
-            list12.Add(new AddrInfo("CIO", 0, new int[] { 3, 4 }));
-            list12.Add(new AddrInfo("W", 0, new int[] { 3, 4 }));
-            list12.Add(new AddrInfo("A", 0, new int[] { 3, 4 }));
-            list12.Add(new AddrInfo("T", 0, new int[] { 0, 1, 3, 4 }));
-            list12.Add(new AddrInfo("C", 0, new int[] { 0, 1, 3, 4 }));
-            list12.Add(new AddrInfo("IR", 0, new int[] { 3, 4 }));
-            list12.Add(new AddrInfo("DR", 0, new int[] { 3, 4 }));
-            list12.Add(new AddrInfo("H", 0, new int[] { 3, 4 }));
-            list12.Add(new AddrInfo("D", 0, new int[] { 3, 4 }));
-            list11.Add(new PLCAddressInfo(str9, str10, num5, list12));
+            allAddrInfo_Fins.Add(new AddrInfo("CIO", 0, new int[] { 3, 4 }));
+            allAddrInfo_Fins.Add(new AddrInfo("W", 0, new int[] { 3, 4 }));
+            allAddrInfo_Fins.Add(new AddrInfo("A", 0, new int[] { 3, 4 }));
+            allAddrInfo_Fins.Add(new AddrInfo("T", 0, new int[] { 0, 1, 3, 4 }));
+            allAddrInfo_Fins.Add(new AddrInfo("C", 0, new int[] { 0, 1, 3, 4 }));
+            allAddrInfo_Fins.Add(new AddrInfo("IR", 0, new int[] { 3, 4 }));
+            allAddrInfo_Fins.Add(new AddrInfo("DR", 0, new int[] { 3, 4 }));
+            allAddrInfo_Fins.Add(new AddrInfo("H", 0, new int[] { 3, 4 }));
+            allAddrInfo_Fins.Add(new AddrInfo("D", 0, new int[] { 3, 4 }));
+            plcAddress.Add(new PLCAddressInfo("Omron", "Fins", communicationModelNet, allAddrInfo_Fins));
             // Dictionary.Add throws on a duplicate key. A repeated model name would make the
             // static constructor fail, and every later use of PLCAddress would then throw
             // TypeInitializationException.
@@ -177,15 +152,12 @@ namespace IxsaNor.PLC_DataMap
             return modbusRegister[index];
         }
 
-        // Nested Types
         public class AddrInfo
         {
-            // Fields
             public string addressAreaName;
             public int areaDataType;
             public int[] modbusArea = new int[] { 0, 1, 3, 4 };
 
-            // Methods
             public AddrInfo(string name, int dataType)
             {
                 this.addressAreaName = name;
@@ -214,13 +186,11 @@ namespace IxsaNor.PLC_DataMap
 
         public class PLCAddressInfo
         {
-            // Fields
             public int communicationModel;
             public List<PLCAddress.AddrInfo> addrInfo;
             public string protocol;
             public string manufacturer;
 
-            // Methods
             public PLCAddressInfo(string manufacturer, string protocol, int communicationModel, List<PLCAddress.AddrInfo> addrInfo)
             {
                 this.communicationModel = communicationModel;
