@@ -11,13 +11,12 @@ namespace IxsaNor.TCP_IEC104.Udp
 		/// </summary>
 		public static string GetMd5Hash(string input)
 		{
-			using (MD5 mD = MD5.Create())
+			using (MD5 md5 = MD5.Create())
 			{
 				byte[] bytes = Encoding.UTF8.GetBytes(input);
-				byte[] array = mD.ComputeHash(bytes);
+				byte[] hash = md5.ComputeHash(bytes);
 				StringBuilder stringBuilder = new StringBuilder();
-				byte[] array2 = array;
-				foreach (byte b in array2)
+				foreach (byte b in hash)
 				{
 					stringBuilder.Append(b.ToString("X2"));
 				}
@@ -27,12 +26,11 @@ namespace IxsaNor.TCP_IEC104.Udp
 
 		public static string GetMd5Hash(byte[] input)
 		{
-			using (MD5 mD = MD5.Create())
+			using (MD5 md5 = MD5.Create())
 			{
-				byte[] array = mD.ComputeHash(input);
+				byte[] hash = md5.ComputeHash(input);
 				StringBuilder stringBuilder = new StringBuilder();
-				byte[] array2 = array;
-				foreach (byte b in array2)
+				foreach (byte b in hash)
 				{
 					stringBuilder.Append(b.ToString("X2"));
 				}
@@ -46,12 +44,11 @@ namespace IxsaNor.TCP_IEC104.Udp
 		/// </summary>
 		public static string GetMd5Hash(byte[] input, int offset, int count)
 		{
-			using (MD5 mD = MD5.Create())
+			using (MD5 md5 = MD5.Create())
 			{
-				byte[] array = mD.ComputeHash(input, offset, count);
+				byte[] hash = md5.ComputeHash(input, offset, count);
 				StringBuilder stringBuilder = new StringBuilder();
-				byte[] array2 = array;
-				foreach (byte b in array2)
+				foreach (byte b in hash)
 				{
 					stringBuilder.Append(b.ToString("X2"));
 				}
