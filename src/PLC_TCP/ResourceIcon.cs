@@ -17,16 +17,13 @@ namespace IxsaNor.PLC_TCP
     [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0"), DebuggerNonUserCode]
     internal class ResourceIcon
     {
-        // Fields
         private static CultureInfo resourceCulture;
         private static ResourceManager resourceMan;
 
-        // Methods
         internal ResourceIcon()
         {
         }
 
-        // Properties
         [EditorBrowsable(EditorBrowsableState.Advanced)]
         internal static CultureInfo Culture
         {
@@ -44,8 +41,7 @@ namespace IxsaNor.PLC_TCP
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("delete", resourceCulture);
-                return (Bitmap) obj2;
+                return (Bitmap) ResourceManager.GetObject("delete", resourceCulture);
             }
         }
 
@@ -56,8 +52,7 @@ namespace IxsaNor.PLC_TCP
             {
                 if (object.ReferenceEquals(resourceMan, null))
                 {
-                    ResourceManager manager = new ResourceManager("IxsaNor.PLC_TCP.ResourceIcon", typeof(ResourceIcon).Assembly);
-                    resourceMan = manager;
+                    resourceMan = new ResourceManager("IxsaNor.PLC_TCP.ResourceIcon", typeof(ResourceIcon).Assembly);
                 }
                 return resourceMan;
             }
