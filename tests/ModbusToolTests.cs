@@ -283,7 +283,7 @@ namespace GatewayTools.Tests
                 string kept = _devices[0].Config;
                 Assert.Equal(ConfigIO.SaveToString(Ui.Get<GatewayConfig>(f, "_config")), kept);
 
-                // The device list stays the active control while another window has the focus (#20).
+                // The device list stays the active control while another window has the focus.
                 open<ListView>(f, "devices").Select();
                 using (Form other = new Form())
                 {
