@@ -132,6 +132,12 @@ namespace GatewayTools.Tests
                 Assert.Contains("固件进度 33%", Ui.ConsoleText(f));
                 Assert.Contains("固件进度 100%", Ui.ConsoleText(f));
                 Assert.False(Ui.Get<ToolStripProgressBar>(f, "progressFw").Visible);
+
+                // A block's late reply still queued when the next block goes out is not taken for
+                // that block's, so the next block, lost at first, is sent again.
+                _devices[0].LateFirmwareReply = true;
+                Ui.Click(f, "btnFwUpdate", "固件更新完成");
+                Assert.Equal(image.Concat(Enumerable.Repeat((byte)0xFF, 168)), _devices[0].Firmware);
             });
             File.Delete(file);
         }

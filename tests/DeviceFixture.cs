@@ -29,13 +29,14 @@ namespace GatewayTools.Tests
 
         public Device this[int index] { get { return StandIn.Devices[index]; } }
 
-        /// <summary>Every device back to its start: no config, start LAN address, no lost chunk.</summary>
+        /// <summary>Every device back to its start: no config, start LAN address, no lost chunk, no late reply.</summary>
         public void Reset()
         {
             foreach (Device d in StandIn.Devices)
             {
                 d.RestoreDefaults();
                 d.LoseNextChunk = false;
+                d.LateFirmwareReply = false;
             }
         }
 

@@ -328,6 +328,22 @@ namespace GatewayTools.Tests
             });
         }
 
+        [Fact]
+        public void FirmwareGoesOutWholeWhenABlocksReplyIsLate()
+        {
+            byte[] image = Enumerable.Range(0, 600).Select(i => (byte)i).ToArray();
+            string file = Path.Combine(Path.GetTempPath(), "mbfw_" + Guid.NewGuid().ToString("N") + ".BelvaDex");
+            File.WriteAllBytes(file, image);
+            _devices[1].LateFirmwareReply = true;
+            withDevice(1, (f, dialogs) =>
+            {
+                dialogs.File = file;
+                Ui.Click(f, "btnFwUpdate", "固件更新完成");
+                Assert.Equal(image.Concat(Enumerable.Repeat((byte)0xFF, 168)), _devices[1].Firmware);
+            });
+            File.Delete(file);
+        }
+
         // Opens the window, searches, selects device i, runs body, then waits for UdpComm to be idle.
         void withDevice(int i, Action<MainForm, Ui.Dialogs> body)
         {

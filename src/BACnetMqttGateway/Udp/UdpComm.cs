@@ -628,10 +628,12 @@ namespace IxsaNor.BACnetMqttGateway.Udp
                         send(socket, pkt, pkt.Length);
                         byte[] reply = receive(socket, 500);
                         // Any cmd=0x07 reply from this MAC counts as the acknowledgement. The
-                        // reply's sequence is not checked, so a late reply to an earlier packet
-                        // can acknowledge the current one.
+                        // reply carries no sequence, so once a resent packet is acknowledged, the
+                        // replies its other copies may still bring are awaited and dropped; else
+                        // a late one would acknowledge the next packet.
                         if (reply != null && reply.Length >= 7 && reply[0] == (byte)0x07 && macMatch(reply, mac))
                             acked = true;
+                        for (int late = 0; acked && late < retry && receive(socket, 500) != null; late++) { }
                     }
                     if (!acked)
                     {

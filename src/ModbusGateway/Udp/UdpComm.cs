@@ -653,12 +653,16 @@ namespace IxsaNor.ModbusGateway.Udp
                         send(socket, pac, pac.Length);
                         byte[] resp = receive(socket, 500);
                         // Any reply with command 7 from this MAC counts as an ACK. The sub byte
-                        // and status byte are not checked.
+                        // and status byte are not checked. The reply carries no packet index, so
+                        // once a resent packet is acknowledged, the replies its other copies may
+                        // still bring are awaited and dropped; else a late one would acknowledge
+                        // the next packet.
                         if (resp != null && resp.Length >= 7
                             && resp[0] == 0x07 && macMatch(resp, mac))
                         {
                             got = true;
                         }
+                        for (int late = 0; got && late < retry && receive(socket, 500) != null; late++) { }
                     }
                     if (!got)
                     {
