@@ -135,6 +135,28 @@ namespace GatewayTools.Tests
                 importOnly(slavePage(tabs(f)[1].Controls[0], 0), "ep0");
                 points = (JArray)f.getConfig()["devices"][1]["config"]["datas"][0]["datas"];
                 Assert.Equal(new[] { "ep4 0", "ep2 2", "ep1 4", "ep0 6" }, points.Select(p => p["name"] + " " + p["addr"]));
+
+                // An address box refuses a letter, an emptied one keeps its point's address (its row
+                // can be deleted), and one typed in stays through an import and a deletion; 清空
+                // starts the addresses over.
+                UserControlModbusAddress read = slavePage(tabs(f)[1].Controls[0], 0);
+                EXListView addrs = Ui.Get<EXListView>(read, "exListViewAddr");
+                var letter = new KeyPressEventArgs('x');
+                Ui.Call(cell(addrs, 0, 4), "OnKeyPress", letter);
+                Assert.True(letter.Handled);
+                cell(addrs, 0, 4).Text = "20";
+                cell(addrs, 1, 4).Text = "";
+                cell(Ui.Get<EXListView>(tabs(f)[0].Controls[0], "exListViewDLT"), 5, 2).Text = "ep5";
+                importOnly(read, "ep5");
+                cell(addrs, 3, 4).Text = "30";
+                cell(addrs, 2, 4).Text = "";
+                Ui.Call(cell(addrs, 2, 6), "OnClick", EventArgs.Empty);
+                points = (JArray)f.getConfig()["devices"][1]["config"]["datas"][0]["datas"];
+                Assert.Equal(new[] { "ep4 20", "ep2 2", "ep0 30", "ep5 8" }, points.Select(p => p["name"] + " " + p["addr"]));
+                Ui.Get<Button>(read, "buttonClear").PerformClick();
+                importOnly(read, "ep5");
+                points = (JArray)f.getConfig()["devices"][1]["config"]["datas"][0]["datas"];
+                Assert.Equal(new[] { "ep5 0" }, points.Select(p => p["name"] + " " + p["addr"]));
             });
         }
 

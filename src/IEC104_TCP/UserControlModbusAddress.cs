@@ -120,6 +120,8 @@ namespace IxsaNor.IEC104_TCP
 
 		private void updateFromDeviceData(List<DeviceProperty> devicePropertys)
 		{
+			//保存表格数据，重绘前不丢失已输入的地址
+			savePageItem();
 			bool hasRepetition = false;//数据重复标志
 			bool isDataPointFormat = false;//数据点类型不符合标志
 			foreach (var device in devicePropertys)
@@ -237,6 +239,7 @@ namespace IxsaNor.IEC104_TCP
 			EXControlListViewSubItem addrSub = new EXControlListViewSubItem();
 			TextBox tb = new TextBox();
 			tb.Text = modbusAvailableAddresses.ToString();
+			tb.KeyPress += new KeyPressEventHandler(textBox_KeyPress);
 			exListViewAddr.AddControlToSubItem(tb, addrSub);
 			ListViewItem.ListViewSubItem dataLenItem = new ListViewItem.ListViewSubItem(item, getAddressLen(dp.dataType).ToString());
 			EXControlListViewSubItem buttonSub = new EXControlListViewSubItem();
@@ -346,6 +349,8 @@ namespace IxsaNor.IEC104_TCP
 		//按键控件点击
 		protected void onItemButtonDeleteClick(object sender, EventArgs e)
 		{
+			//保存表格数据，重绘前不丢失已输入的地址
+			savePageItem();
 			// The label's Tag holds its row, set in addItem.
 			Control button = sender as Control;
 			EXListViewItem item = button.Tag as EXListViewItem;
@@ -354,12 +359,13 @@ namespace IxsaNor.IEC104_TCP
 			TextBox tb = addrSub.MyControl as TextBox;
 			// Only when the deleted entry reaches the next free address is that address pulled
 			// back to the entry's start. Otherwise the gap stays until the addresses are
-			// recalculated.
-			int nextAddr = Convert.ToInt32(tb.Text) + Convert.ToInt32(dataLenItem.Text);
+			// recalculated; an emptied box gives no start, and the next free address stays.
+			int addr;
+			int nextAddr = int.TryParse(tb.Text, out addr) ? addr + Convert.ToInt32(dataLenItem.Text) : -1;
 			// 假如是最后一个则可以光改
 			if (nextAddr >= modbusAvailableAddresses)
             {
-				modbusAvailableAddresses = Convert.ToInt32(tb.Text);
+				modbusAvailableAddresses = addr;
             }
 
 			int index = exListViewAddr.Items.IndexOf(item);
@@ -485,6 +491,8 @@ namespace IxsaNor.IEC104_TCP
 		{
 			exListViewAddr.Items.Clear();
 			dataPointPropertyList.Clear();
+			modbusAvailableAddresses = 0;
+			pageIndex = 1;
 			showPageCount();
 		}
 
@@ -585,7 +593,10 @@ namespace IxsaNor.IEC104_TCP
 				EXControlListViewSubItem addrSub = item.SubItems[4] as EXControlListViewSubItem;
 				ListViewItem.ListViewSubItem dataLenItem = item.SubItems[5];
 				TextBox tb = addrSub.MyControl as TextBox;
-				dp.modbusAddr = Convert.ToInt32(tb.Text);
+				int addr;
+				// An emptied box, or pasted text that is no number, keeps the point's address.
+				if (int.TryParse(tb.Text, out addr))
+					dp.modbusAddr = addr;
 			}
 		}
 		
