@@ -56,6 +56,10 @@ namespace IxsaNor.BACnetMqttGateway.UserControls
             // If the stored byte order is not in the list, IndexOf presumably gives -1, which
             // leaves the combo box with nothing selected.
             comboBoxByteOrder.SelectedIndex = ByteOrders.IndexOf(slave.RegisterByteOrder);
+            // A slave without Registers is given an empty set of its own, so the counts show their
+            // defaults and the tags added in the register tabs are kept on the slave.
+            if (slave.Registers == null)
+                slave.Registers = new RegisterSetConfig();
             textBoxCoils.Text = countText(slave.Registers.Coils);
             textBoxDiscrete.Text = countText(slave.Registers.DiscreteInputs);
             textBoxInput.Text = countText(slave.Registers.InputRegisters);
@@ -77,8 +81,8 @@ namespace IxsaNor.BACnetMqttGateway.UserControls
             // The old lists are dropped before the new ones are built, so a reload never checks
             // duplicates against tag lists from a previously shown slave.
             _tagLists.Clear();
-            // A slave without Registers still gets four tabs, but they are backed by a throwaway
-            // set that is not stored on _slave.
+            // LoadConfig has given the slave a set already; a null set here would still get four
+            // tabs, backed by a set that is not stored on _slave.
             if (registers == null)
                 registers = new RegisterSetConfig();
             addTagList(tabPageCoils, registers.Coils, "coils", config);
