@@ -237,12 +237,16 @@ namespace IxsaNor.TCP_IEC104
 		{
 			JObject parameter = (JObject)json["parameter"];
 			JObject extParam = (JObject)json["extendedParameters"];
-			Protocol = (string)json["protocol"];
+			// getIEC104Config writes neither protocol nor link parameters: the shown ones stay.
+			Protocol = (string)json["protocol"] ?? protocol;
 			// Mark as initialised first so no empty default page precedes the loaded ones.
 			inited = true;
 			init();
 			
-			if(communicationModel == 0)
+			if(parameter == null)
+			{
+			}
+			else if(communicationModel == 0)
 			{
 				textBoxIp.Text = (string)parameter["ip"];
 				textBoxPort.Text = (string)parameter["port"];
