@@ -239,6 +239,11 @@ namespace GatewayTools.Tests
                 Assert.True(error.Visible);
                 Control.ControlCollection group = error.Parent.Controls;
                 Assert.True(group.GetChildIndex(error) < group.GetChildIndex(Ui.Find<TableLayoutPanel>(com2, "tableLayoutPanel1")));
+                // Level with the listen port box, within the rows the group box is laid out for.
+                TextBox port = Ui.Find<TextBox>(com2, "textBoxListenPort");
+                var at = error.RectangleToScreen(error.ClientRectangle);
+                var box = port.RectangleToScreen(port.ClientRectangle);
+                Assert.True(at.Top < box.Bottom && box.Top < at.Bottom, at + " beside " + box);
 
                 // A pair whose serial side is a slave dials out and listens on nothing.
                 Ui.Find<ComboBox>(open<UserControlPair>(f, "pt:pair:COM1"), "comboBoxMode").SelectedIndex = 2;

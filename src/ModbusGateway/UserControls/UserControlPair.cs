@@ -345,7 +345,7 @@ namespace IxsaNor.ModbusGateway.UserControls
             labelTcpMode.TabIndex = 0;
             // labelPortError
             labelPortError.ForeColor = Color.Red;
-            labelPortError.Location = new Point(420, 159);
+            labelPortError.Location = new Point(420, 79);
             labelPortError.Margin = new Padding(4, 0, 4, 0);
             labelPortError.Name = "labelPortError";
             labelPortError.Size = new Size(247, 27);
