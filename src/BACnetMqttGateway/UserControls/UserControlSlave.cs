@@ -81,10 +81,6 @@ namespace IxsaNor.BACnetMqttGateway.UserControls
             // The old lists are dropped before the new ones are built, so a reload never checks
             // duplicates against tag lists from a previously shown slave.
             _tagLists.Clear();
-            // LoadConfig has given the slave a set already; a null set here would still get four
-            // tabs, backed by a set that is not stored on _slave.
-            if (registers == null)
-                registers = new RegisterSetConfig();
             addTagList(tabPageCoils, registers.Coils, "coils", config);
             addTagList(tabPageDiscrete, registers.DiscreteInputs, "discrete_inputs", config);
             addTagList(tabPageInput, registers.InputRegisters, "input_registers", config);
